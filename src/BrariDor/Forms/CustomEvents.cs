@@ -1,0 +1,8 @@
+namespace BrariDor.Forms
+{
+    /// <summary>
+    /// This is a callback that checks an edited string; editType tells which kind of edit.
+    /// </summary>
+    public delegate bool CheckString(object sender, string sString, EditStringItemForm.EditType editType);
+    public delegate void SendTextEvent(string evt);
+}
