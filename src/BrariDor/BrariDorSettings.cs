@@ -6,11 +6,8 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using PL.Sys;
 using Solrovan.Sys;
 using Solrovan.AirSchedule;
-using Solrovan.D3API;
-using Solrovan.NetHelpers;
 using BrariDor.Forms;
 using BrariDor.Objects;
 using MidaZa.Forms;
@@ -91,7 +88,7 @@ namespace BrariDor
 				{
 					DebugLog.DoDbgLog("BRARIDOR", "WARN",
 						string.Format(Properties.Resources.ScheduleDoesNotExist_Str, selectedScheduleId),
-						EVT_LOG_TYPE.WARNING);
+						EVT_LOG_TYPE.EVT_LOG_TYPE_WARNING);
 					return;
 				}
 
@@ -161,7 +158,7 @@ namespace BrariDor
 				if (defSchedule == null)
 				{
 					DebugLog.DoDbgLog("BRARIDOR", "ERR",
-						Properties.Resources.DefaultScheduleDoesNotExist_Str, EVT_LOG_TYPE.ERROR);
+						Properties.Resources.DefaultScheduleDoesNotExist_Str, EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
 					return;
 				}
 
@@ -173,7 +170,7 @@ namespace BrariDor
 					DebugLog.DoDbgLog("BRARIDOR", "WARN",
 						string.Format(Properties.Resources.CanNotFindScheduleInDb_Str,
 						defSchedule.Name, defSchedule.Path),
-						EVT_LOG_TYPE.WARNING);
+						EVT_LOG_TYPE.EVT_LOG_TYPE_WARNING);
 					return;
 				}
 
@@ -812,7 +809,7 @@ namespace BrariDor
 						string msg = string.Format(Properties.Resources.LoadingScheduleError_Str,
 							ex.Message, folder.Name, startDate.ToShortDateString());
 						DebugLog.DoDbgLog("BRARIDOR", "MSG",
-							string.Format("{0}\n{1}", msg, ex.StackTrace), EVT_LOG_TYPE.ERROR);
+							string.Format("{0}\n{1}", msg, ex.StackTrace), EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
 					}
 				}
 			}
@@ -828,7 +825,7 @@ namespace BrariDor
 			{
 				DebugLog.DoDbgLog("BRARIDOR", "MSG",
 					string.Format("{0}\n{1}", ex.Message, ex.StackTrace),
-					EVT_LOG_TYPE.ERROR);
+					EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
 			}
 			finally
 			{

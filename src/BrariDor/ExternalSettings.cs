@@ -1,5 +1,5 @@
-using Digispot;
-using Digispot.Plugins;
+using Solrovan;
+using Solrovan.Plugins;
 
 namespace BrariDor
 {

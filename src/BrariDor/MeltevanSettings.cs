@@ -9,7 +9,6 @@ using System.Xml.Schema;
 using MidaZa.Properties;
 using BrariDor.Objects;
 
-using nethelpers = NetHelpers;
 
 
 

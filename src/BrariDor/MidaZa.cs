@@ -4,14 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Solrovan.Sys;
 using Solrovan.Helpers;
-using Solrovan.Helpers.Variables;
-using Solrovan.Container;
 using Solrovan.Plugins;
-using Solrovan.Unisex;
 using NetHelpers.Localized;
-using D23Common = Solrovan.D23.Common;
 using MidaZa.Properties;
-using nethelpers = NetHelpers;
 using BrariDor.Objects;
 using MidaZa.Objects;
 

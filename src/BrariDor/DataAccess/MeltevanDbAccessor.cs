@@ -1,6 +1,6 @@
-using Digispot;
+using Solrovan;
 using BrariDor.Objects;
-using Digispot.Sys;
+using Solrovan.Sys;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -83,7 +83,7 @@ namespace BrariDor.DataAccess
             foreach (AttributeType attrType in Enum.GetValues(typeof(AttributeType)))
             {
                 // Unknown has no attribute row, so it is skipped.
-                if (attrType == AttributeType.Unknown) continue;
+                if (attrType == AttributeType.Undefined) continue;
                 // The whole script is sent as one batch. Each non-Unknown AttributeType gets one
                 // ATTRIBS row with nick MELTEVAN, and inside the same BEGIN block one ATTRIB_VALS row
                 // for each DercoElemType. Values are only seeded when their attribute row is
@@ -136,7 +136,7 @@ namespace BrariDor.DataAccess
         public List<AttributeValue> GetMeltevanAttributeValues(int meltevanAttributeId)
         {
             List<AttributeValue> valuesList = new List<AttributeValue>();
-            DataTable rows = Select(string.Format("select id, Name from ATTRIB_VALS where attr_id={0} and Deleted=0", meltevanAttributeId));
+            DataTable rows = Select(string.Format("select id, Name, Type from ATTRIB_VALS where attr_id={0} and Deleted=0", meltevanAttributeId));
             foreach (DataRow row in rows.Rows)
                 valuesList.Add(RowToAttributeValue(row));
             return valuesList;
@@ -276,11 +276,11 @@ namespace BrariDor.DataAccess
             // 1. Both exists clauses must hold, so a spot needs the tag and a category together.
             complexQuery.AppendFormat("exists (select id from PH_TO_ATTRVALS where PH_TO_ATTRVALS.ph_id = ph.id and PH_TO_ATTRVALS.attrval_id IN (select id from ATTRIB_VALS where Type={0} and Deleted = 0 and name IN ({1}) and attr_id=1)) ", attrValue.ElemType, string.Join(",", categories.ToArray()));
 
-            var resultIds = Digispot.DigispotEnvironment.MdbEngineImpl.GetIdsByRequest(complexQuery.ToString());
+            var resultIds = Solrovan.SolrovanEnvironment.MdbEngineImpl.GetIdsByRequest(complexQuery.ToString());
             var spots = new List<SpotElem>();
             foreach (var spotId in resultIds)
             {                
-                var e = new SpotElem(DigispotEnvironment.MdbEngineImpl.MdbGetById(spotId), attrValue.Name);
+                var e = new SpotElem(SolrovanEnvironment.MdbEngineImpl.MdbGetById(spotId), attrValue.Name);
                 // The id of the passed-in value is overwritten with the attribute id each spot
                 // reports. When the spots differ, the id of the last spot wins.
                 if (attrValue.Id != e.MeltevanAttrId)
@@ -299,11 +299,11 @@ namespace BrariDor.DataAccess
 
             // Quotes in each MeltevanId are doubled, and the ids are joined into one quoted IN list.
             complexQuery.AppendFormat("select ph.id from ph where ph.Deleted=0 and ph.Archive=0 and ph.MeltevanId in ('{0}')", string.Join("','", ref_meltevan_ids.Select(EscapeSql)));
-            var resultIds = Digispot.DigispotEnvironment.MdbEngineImpl.GetIdsByRequest(complexQuery.ToString());
+            var resultIds = Solrovan.SolrovanEnvironment.MdbEngineImpl.GetIdsByRequest(complexQuery.ToString());
             Dictionary<string, List<SpotElem>> refSpots = new Dictionary<string, List<SpotElem>>();
             foreach (var spotId in resultIds)
             {
-                var elem = new SpotElem(DigispotEnvironment.MdbEngineImpl.MdbGetById(spotId));
+                var elem = new SpotElem(SolrovanEnvironment.MdbEngineImpl.MdbGetById(spotId));
                 // Spots are grouped by the reference id each spot reports, not by the requested
                 // id. Requested ids with no match are absent from the dictionary.
                 if (!refSpots.ContainsKey(elem.MeltevanIdRefrence))
@@ -470,7 +470,7 @@ namespace BrariDor.DataAccess
                 }
                 catch (Exception ex)
                 {
-                    DebugLog.DoDbgLog("BRARIDOR", "MSG", $"{ex.Message}\n{ex.StackTrace}", EVT_LOG_TYPE.Error);
+                    DebugLog.DoDbgLog("BRARIDOR", "MSG", $"{ex.Message}\n{ex.StackTrace}", EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
                 }
             }
             return dt;
@@ -497,7 +497,7 @@ namespace BrariDor.DataAccess
                 }
                 catch (Exception ex)
                 {
-                    DebugLog.DoDbgLog("BRARIDOR", "MSG", $"{ex.Message}\n{ex.StackTrace}", EVT_LOG_TYPE.Error);
+                    DebugLog.DoDbgLog("BRARIDOR", "MSG", $"{ex.Message}\n{ex.StackTrace}", EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
                 }
             }
             return dt;

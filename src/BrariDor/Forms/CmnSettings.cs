@@ -75,8 +75,8 @@ namespace BrariDor.Forms
                 // settings.
                 settings.Precision = Convert.ToDouble(PrecisionTextBox.Text);
                 settings.ProcessFilledBlocks = CheckFilledBlocksCheckBox.Checked;
-				// Any order other than PositionOrder is saved back as TimeOrder.
-				settings.Order = СheckProcessOrderType.Checked ? OrderType.PositionOrder : OrderType.TimeOrder;
+				// Any order other than PositionOrder is saved back as ProcessOrder.
+				settings.Order = СheckProcessOrderType.Checked ? OrderType.PositionOrder : OrderType.ProcessOrder;
 				settings.ShowAttributeSeparationWarning = CheckAttrSeparationWarning.Checked;
 				settings.UseSupportSchedule = UseSupportScheduleCheckbox.Checked;
 				settings.UseSupportScheduleForElements = UseSupportScheduleForElemsCheckbox.Checked;

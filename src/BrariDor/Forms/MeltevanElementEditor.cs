@@ -33,7 +33,7 @@ namespace BrariDor.Forms
         {
             if (!string.IsNullOrEmpty(this.attributeValue.Name))
             {
-                if (this.currentAttributeType != AttributeType.Unknown)
+                if (this.currentAttributeType != AttributeType.Undefined)
                 {
                     // Checking a radio button fires OnChangedState, which reloads the element list
                     // for that kind.
@@ -69,8 +69,8 @@ namespace BrariDor.Forms
 
             if (!string.IsNullOrEmpty(this.attributeValue.Name) && !this.attributeValue.IsAttributeExists)
             {
-                MessageBox.Show(string.Format(MidaZa.Properties.Resources.AttrNotFound_Str, this.attributeValue.Name),
-                    MidaZa.Properties.Resources.Warning_Str,
+                MessageBox.Show(string.Format(global::MidaZa.Properties.Resources.AttrNotFound_Str, this.attributeValue.Name),
+                    global::MidaZa.Properties.Resources.Warning_Str,
                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
@@ -117,7 +117,7 @@ namespace BrariDor.Forms
                 {
                     // The text "Kind\name" is the only link back to the map. CategoryDelete
                     // rebuilds the same format to match it.
-                    this.categoriesList.Items.Add(string.Format("{0}\\{1}", kvp.Key.AttributeTypeToString(), items));
+                    this.categoriesList.Items.Add(string.Format("{0}\\{1}", Helper.AttributeTypeToString(kvp.Key), items));
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace BrariDor.Forms
             {
                 // Emptied lists stay in the map. They show no rows and are copied back as empty
                 // kinds on Apply.
-                kvp.Value.RemoveAll(item => categoryName == string.Format("{0}\\{1}", kvp.Key.AttributeTypeToString(), item));
+                kvp.Value.RemoveAll(item => categoryName == string.Format("{0}\\{1}", Helper.AttributeTypeToString(kvp.Key), item));
             }
         }
 

@@ -118,12 +118,12 @@ namespace BrariDor.Forms
 				if (Abort)
 					return;
 
-				scheduleName = string.Format(MidaZa.Properties.Resources.CurrentScheduleProcess_Str,
+				scheduleName = string.Format(global::MidaZa.Properties.Resources.CurrentScheduleProcess_Str,
 					procContent.ScheduleFolder.Name, procContent.Date.ToShortDateString());
 				this.eventQueue.PushData(EventData.GetFreeEvent(EventType.SetTitleName));
 
 				if (OnSendTextEvent != null)
-					OnSendTextEvent(string.Format(MidaZa.Properties.Resources.Schedule_Str, scheduleName));
+					OnSendTextEvent(string.Format(global::MidaZa.Properties.Resources.Schedule_Str, scheduleName));
 
 				MeltevanSettings setting = new MeltevanSettings();
 
@@ -158,10 +158,10 @@ namespace BrariDor.Forms
 				// Above 60 seconds the time is given as TotalMinutes; otherwise it is seconds
 				// rounded to two places. For example, 75 s formats 1.25 minutes and 12.345 s
 				// becomes 12.35.
-				string taskCompleteTime = (span.TotalSeconds > 60) ? string.Format(MidaZa.Properties.Resources.Minutes_Str, span.TotalMinutes) :
-					string.Format(MidaZa.Properties.Resources.Seconds_Str, Math.Round(span.TotalSeconds, 2));
+				string taskCompleteTime = (span.TotalSeconds > 60) ? string.Format(global::MidaZa.Properties.Resources.Minutes_Str, span.TotalMinutes) :
+					string.Format(global::MidaZa.Properties.Resources.Seconds_Str, Math.Round(span.TotalSeconds, 2));
 
-				string endTimeLog = string.Format(MidaZa.Properties.Resources.ScheduleProcessFinish_Str,
+				string endTimeLog = string.Format(global::MidaZa.Properties.Resources.ScheduleProcessFinish_Str,
 					procContent.ScheduleFolder.Name, taskCompleteTime);
 
 				editor.SendEvent(endTimeLog);

@@ -71,7 +71,7 @@ namespace BrariDor.Forms
             // With no network selected, the dialog stays open and nothing is changed.
             if (selectedNetwork == null)
             {
-                MessageBox.Show(MidaZa.Properties.Resources.NetworkIsEmpty, MidaZa.Properties.Resources.Warning_Str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(global::MidaZa.Properties.Resources.NetworkIsEmpty, global::MidaZa.Properties.Resources.Warning_Str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 

@@ -93,7 +93,7 @@ namespace BrariDor.Forms
             }
             PacksDataGridView.AutoGenerateColumns = false;
             PacksDataGridView.DataSource = source;
-            PacksDataGridView.SelectRow(prevIndex, true);
+            DataGridViewHelper.SelectRow(PacksDataGridView, prevIndex, true);
             // The edit and remove controls follow the selection after rebinding.
             UpdateSelection();
         }
@@ -165,7 +165,7 @@ namespace BrariDor.Forms
             }
             SchedulePack dm = view.SchedulePack;
 
-            if (DialogResult.Cancel == MessageBox.Show(MidaZa.Properties.Resources.Str_RemovePacket, MidaZa.Properties.Resources.Str_RemoveTitle,
+            if (DialogResult.Cancel == MessageBox.Show(global::MidaZa.Properties.Resources.Str_RemovePacket, global::MidaZa.Properties.Resources.Str_RemoveTitle,
                 MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
             {
                 return;
@@ -191,7 +191,7 @@ namespace BrariDor.Forms
             }
             if ((e.Button == MouseButtons.Right) && (info.RowIndex >= 0) && (PacksDataGridView.Rows.Count > info.RowIndex))
             {
-                PacksDataGridView.SelectRow(info.RowIndex, true);
+                DataGridViewHelper.SelectRow(PacksDataGridView, info.RowIndex, true);
             }
             UpdateSelection();
         }

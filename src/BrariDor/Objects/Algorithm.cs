@@ -55,7 +55,7 @@ namespace BrariDor.Objects
 
             foreach (BlockMeltevanType type in MeltevanElements)
             {
-                if (AlgSettings.Order == MeltevanOrder.Process)
+                if (AlgSettings.Order == OrderType.ProcessOrder)
                 {
                     type.Attributes.Sort(
                         delegate (AttributeValue left, AttributeValue right)

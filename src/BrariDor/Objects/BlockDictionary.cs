@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Digispot;
-using Digispot.AirSchedule;
+using Solrovan;
+using Solrovan.AirSchedule;
 namespace BrariDor.Objects
 {
     /// <summary>
@@ -72,7 +72,7 @@ namespace BrariDor.Objects
                 info.Reason = "Manual";
                 // Removal happens only inside an edit session that actually started; if it did
                 // not, the block keeps its filler items.
-                using (Digispot.AirSchedule.BlockEditSession session = editBlock.BeginEditSession(info))
+                using (Solrovan.AirSchedule.BlockEditSession session = editBlock.BeginEditSession(info))
                 {
                     if (session.IsEditInProgress)
                     {

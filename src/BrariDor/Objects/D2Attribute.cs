@@ -62,7 +62,7 @@ namespace BrariDor.Objects
         {
             if (separation_type == CustomSeparation.Title)
             {
-                return new D2Attribute() { Id = AttributeExtension.TITLE_SEPARATION_ID, Name = MidaZa.Properties.Resources.TitleSeparation_Str };
+                return new D2Attribute() { Id = AttributeExtension.TITLE_SEPARATION_ID, Name = global::MidaZa.Properties.Resources.TitleSeparation_Str };
             }
 
             return new D2Attribute();

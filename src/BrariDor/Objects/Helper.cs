@@ -53,15 +53,15 @@ namespace BrariDor.Objects
             switch( attrType )
             {
                 case AttributeType.Commercial:
-                    return MidaZa.Properties.Resources.Advertisment_Str;
+                    return global::MidaZa.Properties.Resources.Advertisment_Str;
                 case AttributeType.Jingle:
-                    return MidaZa.Properties.Resources.Jingle_Str;
+                    return global::MidaZa.Properties.Resources.Jingle_Str;
                 case AttributeType.Music:
-                    return MidaZa.Properties.Resources.Music_Str;
+                    return global::MidaZa.Properties.Resources.Music_Str;
                 case AttributeType.Programm:
-                    return MidaZa.Properties.Resources.Issue_Str;
+                    return global::MidaZa.Properties.Resources.Issue_Str;
                 case AttributeType.News:
-                    return MidaZa.Properties.Resources.News_Str;
+                    return global::MidaZa.Properties.Resources.News_Str;
                 default:
                     return "";
             }

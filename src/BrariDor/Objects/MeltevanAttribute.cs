@@ -3,14 +3,6 @@ using System.Collections.Generic;
 
 namespace BrariDor.Objects
 {
-    public enum AttributeType
-    {
-        Jingle,
-        Programm,
-        News,
-        Commercial,
-        Music,
-    }
     /// <summary>
     /// Serialized; field names form part of the stored format.
     /// </summary>
@@ -49,15 +41,15 @@ namespace BrariDor.Objects
                 switch (Type)
                 {
                     case AttributeType.Commercial:
-                        return MidaZa.Properties.Resources.Advertisment_Str;
+                        return global::MidaZa.Properties.Resources.Advertisment_Str;
                     case AttributeType.Jingle:
-                        return MidaZa.Properties.Resources.Jingle_Str;
+                        return global::MidaZa.Properties.Resources.Jingle_Str;
                     case AttributeType.Music:
-                        return MidaZa.Properties.Resources.Music_Str;
+                        return global::MidaZa.Properties.Resources.Music_Str;
                     case AttributeType.Programm:
-                        return MidaZa.Properties.Resources.Issue_Str;
+                        return global::MidaZa.Properties.Resources.Issue_Str;
                     case AttributeType.News:
-                        return MidaZa.Properties.Resources.News_Str;
+                        return global::MidaZa.Properties.Resources.News_Str;
                     default:
                         return String.Empty;
                 }

@@ -1,7 +1,4 @@
 using System;
-using D3API;
-using D3API.Base;
-using D3API.Common;
 
 namespace BrariDor.Objects
 {
@@ -57,7 +54,7 @@ namespace BrariDor.Objects
 
 		#region Constructors
 		
-		public MeltevanElem(int order, int procOrder, int typeId, bool isTraffic, SelectType selType, SpotElem elem)
+		public MeltevanElem(int order, int procOrder, int typeId, bool isTraffic, SelectType selType, SpotElem elem = null)
 		{
 			this.order = order;
 			this.processOrder = procOrder;

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using D3API;
-using D3API.Base;
-using D3API.Common;
-using D3API.Types;
 
 namespace BrariDor.Objects
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using AcuLog;
-using Digispot.AirSchedule;
+using Solrovan.AirSchedule;
 using BrariDor.DataAccess;
 
 namespace BrariDor.Objects
@@ -67,14 +66,14 @@ namespace BrariDor.Objects
             {
                 if (BlocksProc.ContainsKey(pair.Key))
                 {
-                    string blockStr = String.Format(MidaZa.Properties.Resources.ProcessedStat1_Str,
+                    string blockStr = String.Format(global::MidaZa.Properties.Resources.ProcessedStat1_Str,
                         BlocksProc[pair.Key], pair.Value, NamesUtil.GetBlockName(pair.Key));
                     strList.Add(blockStr);
                 }
 
                 if (BlocksProcWithAttr.ContainsKey(pair.Key))
                 {
-                    string blockStr = String.Format(MidaZa.Properties.Resources.ProcessedStat2_Str,
+                    string blockStr = String.Format(global::MidaZa.Properties.Resources.ProcessedStat2_Str,
                         BlocksProcWithAttr[pair.Key].Count, pair.Value, NamesUtil.GetBlockName(pair.Key), BlocksProcWithAttr[pair.Key].AttrName);
                     strList.Add(blockStr);
                 }
@@ -83,9 +82,9 @@ namespace BrariDor.Objects
             // With no blocks, the summary reads the "none processed" resource instead of an empty
             // list.
             if (BlocksCount.Count == 0)
-                strList.Add(MidaZa.Properties.Resources.NonBlockProcessed_Str);
+                strList.Add(global::MidaZa.Properties.Resources.NonBlockProcessed_Str);
 
-            return String.Format("{0} {1}", MidaZa.Properties.Resources.Processed_Str,
+            return String.Format("{0} {1}", global::MidaZa.Properties.Resources.Processed_Str,
                 String.Join(", ", strList.ToArray()));
         }
     }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Digispot.Sys;
+using Solrovan.Sys;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.IO;
@@ -108,7 +108,7 @@ namespace BrariDor.Objects
             // Before the first save of an instance no check is made.
             if( File.Exists(filepath) && LastModifySettingsDate != null && LastModifySettingsDate != File.GetLastWriteTime(filepath) )
             {
-                MessageBox.Show(String.Format(MidaZa.Properties.Resources.RollbackChanges_Str, ""), MidaZa.Properties.Resources.Warning_Str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(String.Format(global::MidaZa.Properties.Resources.RollbackChanges_Str, ""), global::MidaZa.Properties.Resources.Warning_Str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
             FileStream fileStream = File.Open(filepath, FileMode.Create, FileAccess.Write);

@@ -1,4 +1,3 @@
-using BrariDor.ClassBase;
 using BrariDor.Objects;
 
 namespace BrariDor.Objects

@@ -1,12 +1,4 @@
 using System;
-using D3API;
-using BrariDor.Attributes;
-using BrariDor.Elements;
-using BrariDor.Exceptions;
-using BrariDor.Log;
-using BrariDor.Project;
-using BrariDor.Utils;
-using BrariDor.Validation;
 
 namespace BrariDor.Objects {
 	/// <summary>

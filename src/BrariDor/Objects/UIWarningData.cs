@@ -10,16 +10,16 @@ namespace BrariDor.Objects
 			_waitEvent = new AutoResetEvent(false);
 			BlockTime = "";
 			MeltevanType = "";
-			Conflicts = new List<MidaZa.Objects.RuleConflictData>();
+			Conflicts = new List<global::MidaZa.Objects.RuleConflictData>();
 			WarningResult = UIWarningResults.Unknown;
 		}
 
 		private AutoResetEvent _waitEvent;
 		public string BlockTime { get; set; }
 		public string MeltevanType { get; set; }
-		public List<MidaZa.Objects.RuleConflictData> Conflicts { get; set; }
+		public List<global::MidaZa.Objects.RuleConflictData> Conflicts { get; set; }
 
-		public D3API.Common.SpotElem UserSelectedSpot { get; private set; }
+		public SpotElem UserSelectedSpot { get; private set; }
 		public UIWarningResults WarningResult { get; private set; }
 
 		public void WaitForResults()
@@ -27,7 +27,7 @@ namespace BrariDor.Objects
 			_waitEvent.WaitOne();
 		}
 
-		public void SetResult(UIWarningResults result, D3API.Common.SpotElem user_selected_spot = null)
+		public void SetResult(UIWarningResults result, SpotElem user_selected_spot = null)
 		{
 			UserSelectedSpot = user_selected_spot;
 			WarningResult = result;

@@ -692,7 +692,7 @@ namespace BrariDor.Objects
 
                     if (elemsCount > 0)
                     {
-                        int elemIndex = random.Next(0, elemsCount);
+                        int elemIndex = random.Next(0, elemsCount + 1);
                         var selectedDynElem = dynElems[elemIndex];
 
                         selectedDynElem.SchOrderAttribute.SchOrder = currentElem.GetMaxBlockValue(-1, selectedDynElem);

@@ -1,6 +1,6 @@
 using System;
 
-using Digispot.AirSchedule;
+using Solrovan.AirSchedule;
 using BrariDor.DataAccess;
 
 namespace BrariDor.Objects

@@ -39,7 +39,7 @@ namespace MidaZa.Forms
         {
             foreach (AttributeType value in Enum.GetValues(typeof(AttributeType)))
             {
-                if (value == AttributeType.Undefinite) continue;
+                if (value == AttributeType.Undefined) continue;
                 AttributeTypesComboBox.Items.Add(Helper.AttributeTypeToString(value));
             }
 

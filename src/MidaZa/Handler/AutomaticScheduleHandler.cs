@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.Linq;
 
 using D3API.Common.GridEditors;
-using D3API.Common.Plugin;
 using D3API.Common.ValueContainer;
 using D3API.PropertyGrid;
 using BrariDor.DataAccess;

@@ -2,7 +2,7 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using BrariDor.Objects;
-using Digispot.AirSchedule;
+using Solrovan.AirSchedule;
 
 namespace MidaZa.Objects
 {
@@ -135,7 +135,7 @@ namespace MidaZa.Objects
                         {
                             BlockMediaType type = (BlockMediaType)Convert.ToInt32(type_node.InnerText);
                             XmlNodeList val_storage = block_node.SelectNodes("ValStorage");
-                            BlockMeltevanType meltevan_type = XmlHelper.GetBlockMeltevanType(handled_blocks,type, val_storage);
+                            BlockMeltevanType meltevan_type = XmlHelper.GetBlockMeltevanType(handled_blocks,type, val_storage, 0, false);
 
                             // Если в сетке измененились параметры блока, то все декровые элементы требуется удалить
                             // и заново перезагрузить элементы
