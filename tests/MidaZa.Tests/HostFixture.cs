@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Solrovan.Plugins;
+using Stubs;
+using Stubs.SqlServer;
+using Xunit;
+
+namespace MidaZa.Tests
+{
+    /// <summary>
+    /// A fresh host for one test: an empty root folder, settings, and the SQL Server stand-in on a
+    /// free loopback port with a new database (the demo data when asked). Tests that use it belong
+    /// to the "Host" collection, so they do not run at the same time.
+    /// </summary>
+    public sealed class TestHost : IDisposable
+    {
+        public TestHost(bool demoData = true)
+        {
+            Root = Path.Combine(Path.GetTempPath(), "midaza-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Root);
+            Server = TdsServer.Start(Path.Combine(Root, "test.db"), 0, demoData);
+            HostSettings.UseRoot(Root);
+            HostSettings.DbPort = Server.Port;
+            HostSettings.Rights = new HashSet<string>();
+            HostSettings.DefaultSchedule = null;
+        }
+
+        public string Root { get; }
+
+        public TdsServer Server { get; }
+
+        public string ConnectionString
+        {
+            get { return Server.ConnectionString; }
+        }
+
+        public void Dispose()
+        {
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+            Server.Dispose();
+            try { Directory.Delete(Root, true); } catch (IOException) { }
+        }
+    }
+
+    [CollectionDefinition("Host", DisableParallelization = true)]
+    public class HostCollection
+    {
+    }
+}
