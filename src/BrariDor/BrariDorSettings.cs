@@ -147,6 +147,8 @@ namespace BrariDor
 			Manager = manager;
 			
 			AlgorithmSettings = new BrariDor.Objects.Settings(manager.SettingsNode);
+			PackManager.LoadPack();
+			AlgorithmSettings.Load();
 			
 			// Загрузка текущего расписания
 			LoadScheduleSettings();
@@ -178,10 +180,8 @@ namespace BrariDor
 				CurSheduleLabel.Text = Settings.CurrentSchedule.Name;
 			}
 
-			PackManager.LoadPack();
 			// Загрузка настроек
 			Settings.Load();
-			AlgorithmSettings.Load();
 					
 			// Подготавливаем единицы самопроверки
 			LoadTabs(Settings.Attributes);
@@ -280,7 +280,11 @@ namespace BrariDor
 
 		void ActivateSchedule(Schedule schedule)
 		{
+			// Without a current schedule, setting one does not load its sets.
+			bool noSchedule = Settings.CurrentSchedule == null;
 			SetCurrentSchedule(schedule);
+			if (noSchedule)
+				Settings.Load();
 			CurSheduleLabel.Text = Settings.CurrentSchedule.Name;
 			LoadTabs(Settings.Attributes);
 		}

@@ -102,14 +102,20 @@ namespace Solrovan.AirSchedule
             return document.ToString();
         }
 
-        /// <summary>Takes the whole day as XML and saves it.</summary>
+        /// <summary>Takes the whole day as XML and saves it; a block marked WasNotModified keeps its stored content.</summary>
         public void SetByXML(string xml)
         {
-            document = XDocument.Parse(xml);
+            var incoming = XDocument.Parse(xml);
+            var stored = document.Descendants("root").ToList();
+            var blocks = incoming.Descendants("root").ToList();
+            for (int i = 0; i < blocks.Count && i < stored.Count; i++)
+                if ((int?)blocks[i].Element("WasNotModified") == 1)
+                    blocks[i].ReplaceWith(new XElement(stored[i]));
+            document = incoming;
             Save();
         }
 
-        /// <summary>Lays the blocks without a fixed start end to end from the previous one, then saves.</summary>
+        /// <summary>Moves a block without a fixed start that would begin before the previous one ends to that end, then saves.</summary>
         public void UpdateTimeValues(bool notify)
         {
             ScheduleBlock previous = null;

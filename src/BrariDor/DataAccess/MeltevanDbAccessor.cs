@@ -438,8 +438,8 @@ namespace BrariDor.DataAccess
 
         public Network GetNetworkBySchedule(Schedule schedule)
         {
-            // The filter uses the schedule's own Id, not a network column.
-            return RowToNetwork(Select($"SELECT * FROM NETWORKS WHERE id = {schedule.Id}").Rows[0]);
+            return RowToNetwork(Select("SELECT * FROM NETWORKS WHERE id = (SELECT network_id FROM SCHEDULES WHERE id = @ID)",
+                new Dictionary<string, object> { { "@ID", schedule.Id } }).Rows[0]);
         }
 
         public List<Network> GetNetworks()

@@ -154,6 +154,7 @@ namespace BrariDor.Forms
         private void ApplyBtn_Click(object sender, EventArgs e)
         {
             AttributeValue val = (AttributeValue)this.elementsList.SelectedItem;
+            if (val == null) return;
             attributeValue.Id = val.Id;
             attributeValue.Name = val.Name;
             attributeValue.ElemType = val.ElemType;

@@ -46,9 +46,7 @@ namespace BrariDor.Forms
 			ValuesListBox.Items.Clear();
 			if (SelectedAttribute != null)
 			{
-				// GetMeltevanAttributeValues reads a Type column that its query does not select, so
-				// the values of the type's MELTEVAN attribute are read by type.
-				foreach (AttributeValue value in manager.DataAccessor.GetMeltevanAttributesByType(SelectedAttribute.Type).OrderBy(x => x.Name))
+				foreach (AttributeValue value in manager.DataAccessor.GetMeltevanAttributeValues(SelectedAttribute.Id).OrderBy(x => x.Name))
 					ValuesListBox.Items.Add(value);
 			}
 			UpdateButtons();

@@ -254,7 +254,7 @@ namespace BrariDor.Forms
             {
                 if (OnCheckPackName(sp))
                 {
-                    MessageBox.Show(Resources.PackWithNameExists_Str, Resources.Warning_Str,
+                    MessageBox.Show(String.Format(Resources.PackWithNameExists_Str, newName), Resources.Warning_Str,
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }

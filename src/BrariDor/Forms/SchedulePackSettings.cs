@@ -165,7 +165,7 @@ namespace BrariDor.Forms
             }
             SchedulePack dm = view.SchedulePack;
 
-            if (DialogResult.Cancel == MessageBox.Show(global::MidaZa.Properties.Resources.Str_RemovePacket, global::MidaZa.Properties.Resources.Str_RemoveTitle,
+            if (DialogResult.Cancel == MessageBox.Show(string.Format(global::MidaZa.Properties.Resources.Str_RemovePacket, dm.PackName), global::MidaZa.Properties.Resources.Str_RemoveTitle,
                 MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
             {
                 return;

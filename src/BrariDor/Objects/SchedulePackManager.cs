@@ -76,6 +76,9 @@ namespace BrariDor.Objects
         public void LoadPack()
         {
             schedulePacks.Clear();
+            // Registered as the shared manager on every load attempt, even if there is no file or
+            // reading fails.
+            MeltevanPackages.PackManager = this;
             String filepath = String.Format("{0}\\{1}", Configuration.GetCurrentRootPath(), SchedulePackFileName);
             if (!File.Exists(filepath))
                 return;
@@ -86,6 +89,7 @@ namespace BrariDor.Objects
                 // A custom binder controls which types are resolved while reading.
                 bf.Binder = new DeserializeBinder();
                 schedulePacks = (List<SchedulePack>)bf.Deserialize(fileStream);
+                LastModifySettingsDate = File.GetLastWriteTime(filepath);
             }
             catch (Exception ex)
             {
@@ -95,17 +99,14 @@ namespace BrariDor.Objects
             {
                 fileStream.Close();
             }
-
-            // Registered as the shared manager after a load attempt, even if reading failed.
-            MeltevanPackages.PackManager = this;
         }
 
         public Boolean SavePack()
         {
 			String filepath = String.Format("{0}\\{1}", Configuration.GetCurrentRootPath(), SchedulePackFileName);
 
-            // Refuses to overwrite a file that changed on disk since this instance last saved it.
-            // Before the first save of an instance no check is made.
+            // Refuses to overwrite a file that changed on disk since this instance last loaded or
+            // saved it. Before the first load or save of an instance no check is made.
             if( File.Exists(filepath) && LastModifySettingsDate != null && LastModifySettingsDate != File.GetLastWriteTime(filepath) )
             {
                 MessageBox.Show(String.Format(global::MidaZa.Properties.Resources.RollbackChanges_Str, ""), global::MidaZa.Properties.Resources.Warning_Str, MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -276,7 +276,7 @@ namespace MidaZa.Handler
         {
             DebugLog.DoDbgLog("BatchHandlerAction", "PackageHandler", msg, msgType);
             if (throw_ex)
-                throw new System.Exception(msg);
+                throw new ActionResultException(msg);
         }
 
         private void ExecuteEvent(string msg)
