@@ -22,14 +22,15 @@ namespace MidaZa.Tests
             thread.Start();
         }
 
-        /// <summary>Runs the action on the UI thread and rethrows what it throws.</summary>
+        /// <summary>Runs the action on the UI thread and rethrows what it throws; fails after two minutes.</summary>
         public static void Run(Action action)
         {
             Exception error = null;
             using (var done = new ManualResetEventSlim())
             {
                 work.Add(() => { try { action(); } catch (Exception ex) { error = ex; } finally { done.Set(); } });
-                done.Wait();
+                if (!done.Wait(TimeSpan.FromMinutes(2)))
+                    throw new TimeoutException("UI action did not finish");
             }
             if (error != null)
                 throw new Exception("UI action failed", error);
