@@ -19,18 +19,6 @@ namespace MidaZa.Tests
     {
         static readonly string[] ElemTypes = { "Opener", "Promo", "In", "Traffic", "Out", "MeltevanSong", "Torti", "StationID", "Closer" };
 
-        static void Exec(TestHost host, string sql, params object[] values)
-        {
-            using (var con = new SqlConnection(host.ConnectionString))
-            using (var cmd = new SqlCommand(sql, con))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                con.Open();
-                cmd.ExecuteNonQuery();
-            }
-        }
-
         static object Scalar(MeltevanDbAccessor db, string sql, params object[] values)
         {
             return db.Select(sql, values.Select((v, i) => new { v, i }).ToDictionary(x => "@p" + x.i, x => x.v)).Rows[0][0];
@@ -166,7 +154,7 @@ namespace MidaZa.Tests
             using (var host = new TestHost())
             using (var db = new MeltevanDbAccessor(host.ConnectionString))
             {
-                Exec(host, "insert into PH (Name, FileName, Type, MeltevanId) values (@p0, @p1, 2, @p2)", "Quoted", "Quoted.wav", "Q'1");
+                host.Sql("insert into PH (Name, FileName, Type, MeltevanId) values (@p0, @p1, 2, @p2)", "Quoted", "Quoted.wav", "Q'1");
 
                 var refs = db.GetRefSpots(new List<string> { "SID", "Q'1", "PROMO-OLD", "NONE" });
 
@@ -198,7 +186,7 @@ namespace MidaZa.Tests
             using (var host = new TestHost())
             using (var db = new MeltevanDbAccessor(host.ConnectionString))
             {
-                Exec(host, "insert into ATTRIBS (Name, Type) values (@p0, 2) insert into ATTRIB_VALS (Name, Type, Attr_Id) values (@p1, 2, IDENT_CURRENT('ATTRIBS'))", "Mood", "Calm");
+                host.Sql("insert into ATTRIBS (Name, Type) values (@p0, 2) insert into ATTRIB_VALS (Name, Type, Attr_Id) values (@p1, 2, IDENT_CURRENT('ATTRIBS'))", "Mood", "Calm");
 
                 var attributes = db.GetAllUserAttributes(AttributeType.Jingle);
 

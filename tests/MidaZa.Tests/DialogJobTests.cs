@@ -148,7 +148,7 @@ namespace MidaZa.Tests
         {
             using (var host = new TestHost(demoData: false))
             {
-                Sql(host, "insert into SCHEDULES (Name, Path) values (@p0, @p1)", "Morning", "Schedules\\Morning");
+                host.Sql("insert into SCHEDULES (Name, Path) values (@p0, @p1)", "Morning", "Schedules\\Morning");
                 SaveSets(host, Set(BlockMediaType.MUSIC));
                 var lists = new List<int>();
                 Ui.Run(() =>
@@ -395,18 +395,6 @@ namespace MidaZa.Tests
         {
             return string.Join(",", day.Elements("root").Single(x => (string)x.Element("FileName") == file).Elements("ELEM")
                 .Select(x => (string)x.Element("FONO_INFO").Element("FONO_STRING_INFO").Element("Name")));
-        }
-
-        private static void Sql(TestHost host, string text, params object[] values)
-        {
-            using (var connection = new SqlConnection(host.ConnectionString))
-            using (var command = new SqlCommand(text, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
         }
 
         private static string Text(string resource)

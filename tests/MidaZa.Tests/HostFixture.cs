@@ -35,6 +35,19 @@ namespace MidaZa.Tests
             get { return Server.ConnectionString; }
         }
 
+        /// <summary>Runs SQL with the values as @p0, @p1, ... and returns the first value of its result.</summary>
+        public object Sql(string text, params object[] values)
+        {
+            using (var connection = new System.Data.SqlClient.SqlConnection(ConnectionString))
+            using (var command = new System.Data.SqlClient.SqlCommand(text, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                connection.Open();
+                return command.ExecuteScalar();
+            }
+        }
+
         public void Dispose()
         {
             System.Data.SqlClient.SqlConnection.ClearAllPools();

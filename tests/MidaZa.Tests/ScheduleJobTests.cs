@@ -57,7 +57,7 @@ namespace MidaZa.Tests
                 // Filler before the traffic entry goes in front of the commercials, the rest after.
                 Assert.Equal("Morning Opener*,Auto Dealer 30s,Evening Closer*", Names(day, "m0830"));
                 // Played count: one more than the most played spot of the same runtime.
-                Assert.Equal(6L, Convert.ToInt64(Sql(host, "select SCH_ORDER from PH_TO_ATTRVALS where PH_Id = @p0 and AttrVal_Id = @p1", 14, 29)));
+                Assert.Equal(6L, Convert.ToInt64(host.Sql("select SCH_ORDER from PH_TO_ATTRVALS where PH_Id = @p0 and AttrVal_Id = @p1", 14, 29)));
                 Assert.Equal(2, editor.ProcResult.BlocksCount[BlockMediaType.MUSIC]);
                 Assert.Equal(1, editor.ProcResult.BlocksProc[BlockMediaType.MUSIC]);
                 Assert.Equal(1, editor.ProcResult.BlocksProc[BlockMediaType.COMMERCIALS]);
@@ -357,21 +357,9 @@ namespace MidaZa.Tests
         // A second 4 s station ID, played less often than "Station ID Short" (id 2).
         private static void AddStationId(TestHost host)
         {
-            Sql(host, "insert into PH (Name, FileName, Type, SampleRate, DataSize) values (@p0, @p1, 2, 44100, 176400)",
+            host.Sql("insert into PH (Name, FileName, Type, SampleRate, DataSize) values (@p0, @p1, 2, 44100, 176400)",
                 "Station ID Short 2", "Media\\Jingles\\StationIdShort2.wav");
-            Sql(host, "insert into PH_TO_ATTRVALS (PH_Id, AttrVal_Id, SCH_ORDER) values (@p0, @p1, 0), (@p0, @p2, @p3)", 14, 4, 29, 1);
-        }
-
-        private static object Sql(TestHost host, string text, params object[] values)
-        {
-            using (var connection = new SqlConnection(host.ConnectionString))
-            using (var command = new SqlCommand(text, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
+            host.Sql("insert into PH_TO_ATTRVALS (PH_Id, AttrVal_Id, SCH_ORDER) values (@p0, @p1, 0), (@p0, @p2, @p3)", 14, 4, 29, 1);
         }
 
         private static XElement Block(string file, BlockMediaType type, string time, int seconds, params XElement[] elems)
