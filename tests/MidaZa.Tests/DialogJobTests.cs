@@ -15,6 +15,7 @@ using MidaZa.Forms;
 using Solrovan.Plugins;
 using Stubs;
 using Xunit;
+using static MidaZa.Tests.Ui;
 
 namespace MidaZa.Tests
 {
@@ -395,16 +396,6 @@ namespace MidaZa.Tests
         {
             return string.Join(",", day.Elements("root").Single(x => (string)x.Element("FileName") == file).Elements("ELEM")
                 .Select(x => (string)x.Element("FONO_INFO").Element("FONO_STRING_INFO").Element("Name")));
-        }
-
-        private static string Text(string resource)
-        {
-            return new System.Resources.ResourceManager("MidaZa.Properties.Resources", typeof(MeltevanManager).Assembly).GetString(resource);
-        }
-
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         /// <summary>Clicks the form's button once the dialog driver's answer has returned, so that a dialog it opens can be answered too.</summary>

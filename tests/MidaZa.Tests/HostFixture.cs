@@ -35,6 +35,12 @@ namespace MidaZa.Tests
             get { return Server.ConnectionString; }
         }
 
+        /// <summary>The day file of a schedule folder under Schedules in the root.</summary>
+        public string DayFile(string folder, DateTime date)
+        {
+            return Path.Combine(Root, "Schedules", folder, date.ToString("yyyy-MM-dd") + ".xml");
+        }
+
         /// <summary>Runs SQL with the values as @p0, @p1, ... and returns the first value of its result.</summary>
         public object Sql(string text, params object[] values)
         {

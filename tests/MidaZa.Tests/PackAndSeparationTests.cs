@@ -12,6 +12,7 @@ using MidaZa.Forms;
 using Solrovan.Plugins;
 using Stubs;
 using Xunit;
+using static MidaZa.Tests.Ui;
 
 namespace MidaZa.Tests
 {
@@ -200,8 +201,8 @@ namespace MidaZa.Tests
                     Assert.Equal("Station ID Short*,Filler Song Pop", Names(host, "Morning", date));
                     Assert.Equal("Station ID Long*,Filler Song Pop", Names(host, "Evening", date));
                 }
-                Assert.False(File.Exists(DayFile(host, "NorthDay", day)));
-                Assert.False(File.Exists(DayFile(host, "Morning", day.AddDays(2))));
+                Assert.False(File.Exists(host.DayFile("NorthDay", day)));
+                Assert.False(File.Exists(host.DayFile("Morning", day.AddDays(2))));
             }
         }
 
@@ -350,16 +351,6 @@ namespace MidaZa.Tests
             }
         }
 
-        private static string Text(string resource)
-        {
-            return new System.Resources.ResourceManager("MidaZa.Properties.Resources", typeof(BrariDor.MidaZa).Assembly).GetString(resource);
-        }
-
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         private static void Click(object owner, string field)
         {
             var control = Get<object>(owner, field);
@@ -448,15 +439,10 @@ namespace MidaZa.Tests
             new XElement("Schedule", block).Save(Path.Combine(host.Root, "Schedules", folder, "template.xml"));
         }
 
-        private static string DayFile(TestHost host, string folder, DateTime date)
-        {
-            return Path.Combine(host.Root, "Schedules", folder, date.ToString("yyyy-MM-dd") + ".xml");
-        }
-
         /// <summary>The block's element names in order, filler marked with '*'.</summary>
         private static string Names(TestHost host, string folder, DateTime date)
         {
-            return string.Join(",", XElement.Load(DayFile(host, folder, date)).Element("root").Elements("ELEM").Select(x => x.Element("FONO_INFO").Element("FONO_STRING_INFO"))
+            return string.Join(",", XElement.Load(host.DayFile(folder, date)).Element("root").Elements("ELEM").Select(x => x.Element("FONO_INFO").Element("FONO_STRING_INFO"))
                 .Select(x => (string)x.Element("Name") + ((string)x.Element("Comment") == XmlHelper.MeltevanElemIdentifier ? "*" : "")));
         }
     }

@@ -227,7 +227,7 @@ namespace MidaZa.Tests
 
                 action.DoProgressive(null, loaded, progress);
 
-                var day = XElement.Load(DayFile(host, "Morning", DateTime.Now.AddDays(2)));
+                var day = XElement.Load(host.DayFile("Morning", DateTime.Now.AddDays(2)));
                 Assert.Equal("Station ID Short 2*,Filler Song Pop*", Names(day, "m0800"));
                 Assert.Equal(2, progress.To);
                 Assert.Equal(1, progress.Position);
@@ -386,14 +386,9 @@ namespace MidaZa.Tests
             new XElement("Schedule", blocks).Save(Path.Combine(host.Root, "Schedules", folder, "template.xml"));
         }
 
-        private static string DayFile(TestHost host, string folder, DateTime date)
-        {
-            return Path.Combine(host.Root, "Schedules", folder, date.ToString("yyyy-MM-dd") + ".xml");
-        }
-
         private static XElement SavedDay(TestHost host, string folder)
         {
-            return XElement.Load(DayFile(host, folder, Day));
+            return XElement.Load(host.DayFile(folder, Day));
         }
 
         private static XElement Block(XElement day, string file)

@@ -35,6 +35,18 @@ namespace MidaZa.Tests
             if (error != null)
                 throw new Exception("UI action failed", error);
         }
+
+        /// <summary>The plug-in's resource text with that name.</summary>
+        public static string Text(string resource)
+        {
+            return new System.Resources.ResourceManager("MidaZa.Properties.Resources", typeof(BrariDor.MidaZa).Assembly).GetString(resource);
+        }
+
+        /// <summary>A private field of a form or control, such as one of its child controls.</summary>
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
     }
 
     /// <summary>
