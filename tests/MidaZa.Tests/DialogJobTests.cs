@@ -55,9 +55,10 @@ namespace MidaZa.Tests
                                 Click(f, "Apply");
                             })
                             .ExpectMessage(DialogResult.OK)
-                            .Expect<BlockMeltevanTypeSettings>(f => { Enter(f, "News", BlockMediaType.NEWS); Click(f, "Apply"); })
+                            // The content kind is left as the dialog offers it.
+                            .Expect<BlockMeltevanTypeSettings>(f => { Enter(f, "News", BlockMediaType.NEWS, null); Click(f, "Apply"); })
                             // Same block type, content kind and block attribute as "News".
-                            .Expect<BlockMeltevanTypeSettings>(f => { Enter(f, "Music", BlockMediaType.NEWS); Click(f, "Apply"); })
+                            .Expect<BlockMeltevanTypeSettings>(f => { Enter(f, "Music", BlockMediaType.NEWS, null); Click(f, "Apply"); })
                             .ExpectMessage(DialogResult.OK)
                             .Expect<BlockMeltevanTypeSettings>(f => { Enter(f, "Music", BlockMediaType.MUSIC); Click(f, "Apply"); });
                         w.AddSet();
@@ -72,14 +73,14 @@ namespace MidaZa.Tests
                         Assert.Equal(3, w.Tabs.TabCount);
                         Assert.Equal(3, dialogs.Messages.Count);
                         Assert.Contains(Text("Str_MeltevanTypeFieldIsEmpty"), dialogs.Messages[0]);
-                        Assert.Contains(Text("Str_MeltevanTypeExists"), dialogs.Messages[1]);
+                        Assert.Contains(string.Format(Text("Str_MeltevanTypeExists"), "News"), dialogs.Messages[1]);
                         Assert.Contains(Text("Str_BlockTypeFieldIsEmpty"), dialogs.Messages[2]);
                     }
                 });
                 Assert.Equal(new[] { "NEWS", "MUSIC" }, offered);
                 var saved = new MeltevanSettings { CurrentSchedule = new Schedule(1, "Morning", Folder(host)) };
                 saved.Load();
-                Assert.Equal(new[] { "News:NEWS:News", "Music:MUSIC:News" },
+                Assert.Equal(new[] { "News:NEWS:Commercial", "Music:MUSIC:News" },
                     saved.Attributes.Select(x => x.MeltevanTypeName + ":" + x.BlockMediaType + ":" + x.CommercialMediaType));
             }
         }
@@ -355,11 +356,12 @@ namespace MidaZa.Tests
             }
         }
 
-        private static void Enter(BlockMeltevanTypeSettings f, string name, BlockMediaType blocks)
+        private static void Enter(BlockMeltevanTypeSettings f, string name, BlockMediaType blocks, AttributeType? kind = AttributeType.News)
         {
             Get<TextBox>(f, "MeltevanTypeName").Text = name;
             Get<ComboBox>(f, "BlockTypeComboBox").SelectedValue = blocks;
-            Get<ComboBox>(f, "CommercialTypeComboBox").SelectedValue = AttributeType.News;
+            if (kind != null)
+                Get<ComboBox>(f, "CommercialTypeComboBox").SelectedValue = kind;
         }
 
         private static string Folder(TestHost host)

@@ -201,7 +201,7 @@ namespace BrariDor.Forms
             // skipped by reference. A match whose time rule flag differs is a conflict, so a timed
             // rule and an untimed rule cannot share the same key.
             var err1 = 
-                Settings.Attributes.Exists(x => !ReferenceEquals(x, BlockType) &&
+                Settings.Attributes.Find(x => !ReferenceEquals(x, BlockType) &&
                                                 x.UserBlockAttrib == user_attr &&
                                                 x.BlockMediaType == BlockMediaType &&
                                                 x.CommercialMediaType == CommercialMediaType &&
@@ -211,7 +211,7 @@ namespace BrariDor.Forms
             // timed 10–12 against 10–12 is rejected, while 10–12 against 11–13 passes. Bounds are
             // compared even when the flag is off.
             var err2 = 
-                Settings.Attributes.Exists(x => !ReferenceEquals(x, BlockType) &&
+                Settings.Attributes.Find(x => !ReferenceEquals(x, BlockType) &&
                                                 x.UserBlockAttrib == user_attr &&
                                                 x.BlockMediaType == BlockMediaType &&
                                                 x.CommercialMediaType == CommercialMediaType &&
@@ -219,9 +219,9 @@ namespace BrariDor.Forms
                                                 x.TimePeriodBegin == TimePeriodBegin &&
                                                 x.TimePeriodEnd == TimePeriodEnd);
 
-            if (err1 || err2)
+            if (err1 != null || err2 != null)
             {
-                MessageBox.Show(Properties.Resources.Str_MeltevanTypeExists, Properties.Resources.Error_Str, 
+                MessageBox.Show(string.Format(Properties.Resources.Str_MeltevanTypeExists, (err1 ?? err2).MeltevanTypeName), Properties.Resources.Error_Str, 
                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return; 
             }

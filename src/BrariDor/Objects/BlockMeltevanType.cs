@@ -23,7 +23,10 @@ namespace BrariDor.Objects
 
         public BlockMediaType BlockMediaType { get; set; }
 
-        public AttributeType CommercialMediaType { get; set; }
+        /// <summary>
+        /// A new set starts with the first content kind that the settings dialog offers.
+        /// </summary>
+        public AttributeType CommercialMediaType { get; set; } = AttributeType.Commercial;
 
         public bool EnableTimePeriodRule { get; set; }
 
