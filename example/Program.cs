@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using MidaZa.Handler;
 using Solrovan.Actions;
 using Solrovan.Plugins;
+using Solrovan.Sys;
 using Stubs;
 using Stubs.SqlServer;
 
@@ -43,12 +44,17 @@ namespace ExampleHost
                 {
                     if (args.Length > 0 && args[0] == "task")
                         return RunTask(args);
+                    // The host closes the plug-in while its window still exists.
+                    window.FormClosing += (sender, e) => plugin.DestroyWindow();
                     Application.Run(window);
                     return 0;
                 }
                 finally
                 {
-                    plugin.DestroyWindow();
+                    if (!window.IsDisposed)
+                        plugin.DestroyWindow();
+                    // At exit the host persists its settings tree, the plug-in's node with it.
+                    Configuration.SavePrivateParameters();
                 }
             }
         }
