@@ -159,7 +159,7 @@ namespace MidaZa.Tests
                             Assert.Single(w.Tabs);
                             return;
                         }
-                        Assert.Equal(new[] { expected + " set", "+ Add" }, w.Tabs);
+                        Assert.Equal(new[] { expected + " set", "+ Добавить" }, w.Tabs);
                         Assert.Equal(expected == "Morning" ? new[] { "Promo", "Closer" } : new[] { "StationID" }, w.Names);
                     }
                 });
@@ -193,7 +193,7 @@ namespace MidaZa.Tests
                         w.Menu("SheduleMenuItem").PerformClick();
                         Assert.Equal(0, dialogs.Pending);
                         Assert.Equal("Evening", w.Schedule);
-                        Assert.Equal(new[] { "Evening set", "+ Add" }, w.Tabs);
+                        Assert.Equal(new[] { "Evening set", "+ Добавить" }, w.Tabs);
                         Assert.Equal(new[] { "StationID", "Closer" }, w.Names);
                     }
                 });
@@ -306,7 +306,7 @@ namespace MidaZa.Tests
                         w.Menu("SaveChangesMenuItem").PerformClick();
                         Assert.Equal(0, dialogs.Pending);
                         Assert.Contains("Morning", dialogs.Messages.Single());
-                        Assert.Equal(new[] { "Their set", "+ Add" }, w.Tabs);
+                        Assert.Equal(new[] { "Their set", "+ Добавить" }, w.Tabs);
                     }
                 });
                 Assert.Equal(new[] { "Opener" }, LoadSets(host, 1, "Morning").Single().Attributes.Select(a => a.Name));
