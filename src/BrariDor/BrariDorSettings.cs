@@ -342,6 +342,11 @@ namespace BrariDor
 					break;
 				}
 			}
+			if (scheduleFolder == null)
+			{
+				ExecuteEvents(string.Format(Properties.Resources.UnableGetSchedule_Str, Settings.CurrentSchedule.Name));
+				return;
+			}
 
 			XmlEditorContent content = new XmlEditorContent();
 			content.DbAccessor = Manager.DataAccessor;

@@ -226,8 +226,8 @@ namespace BrariDor {
         private void showHistogramMenuItem_Click(object sender, EventArgs e) {
             var attrValue = GetSelectedAttributeValue();
             if (attrValue == null) { return; }
-            var histogram = new Forms.Histogram(attrValue);
-            histogram.ShowDialog();
+            using (var histogram = new Forms.Histogram(attrValue))
+                histogram.ShowDialog();
         }
         private void AddMeltevanItemButton_Click(object sender, EventArgs e) {
             // Cancelling this prompt does not stop the editor from opening.

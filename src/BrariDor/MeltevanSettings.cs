@@ -66,18 +66,19 @@ namespace BrariDor
 		{
 			attributes.Clear();
 			
-			if (!Directory.Exists(schedule.Path))
+			if (schedule == null || !Directory.Exists(schedule.Path))
 				return false;
 
 			string meltevanSettingsFileName = string.Format(@"{0}\{1}", schedule.Path, MeltevanSettingsFileName);
 			if (!File.Exists(meltevanSettingsFileName))
 				return false;
 
-			FileStream fs = File.Open(meltevanSettingsFileName, FileMode.Open, FileAccess.Read);
-			BinaryFormatter bf = new BinaryFormatter();
-			bf.Binder = new DeserializeBinder();
-			attributes = (List<BlockMeltevanType>)bf.Deserialize(fs);
-			fs.Close();
+			using (FileStream fs = File.Open(meltevanSettingsFileName, FileMode.Open, FileAccess.Read))
+			{
+				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new DeserializeBinder();
+				attributes = (List<BlockMeltevanType>)bf.Deserialize(fs);
+			}
 			//Сортировака в целях обратной совместимости при сохранении псевдо-форматов между версиями
 			foreach (BlockMeltevanType bdt in attributes)
 				bdt.Attributes.Sort();
@@ -110,10 +111,11 @@ namespace BrariDor
 				if (!string.IsNullOrEmpty(schedule.Path) && !Directory.Exists(schedule.Path))
 					Directory.CreateDirectory(schedule.Path);
 
-				FileStream fs = File.Open(meltevanSettingsFileName, FileMode.Create, FileAccess.Write);
-				BinaryFormatter bf = new BinaryFormatter();
-				bf.Serialize(fs, attributes);
-				fs.Close();
+				using (FileStream fs = File.Open(meltevanSettingsFileName, FileMode.Create, FileAccess.Write))
+				{
+					BinaryFormatter bf = new BinaryFormatter();
+					bf.Serialize(fs, attributes);
+				}
 			}
 			catch (Exception saveExc)
 			{
@@ -131,11 +133,34 @@ namespace BrariDor
 		}
 	}
 
+	/// <summary>
+	/// Resolves only the types that the set and pack files hold: this assembly's, the base value
+	/// types, the generic collections of them and the comparer that a dictionary stores. Any other
+	/// type fails the read.
+	/// </summary>
 	public sealed class DeserializeBinder : SerializationBinder
 	{
+		private static readonly Type[] AllowedTypes = { typeof(string), typeof(Guid), typeof(DateTime),
+			typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>) };
+
 		public override Type BindToType(string assemblyName, string typeName)
 		{
-			return Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+			Type type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName));
+			if (type == null || !IsAllowed(type))
+				throw new SerializationException(string.Format("{0}, {1}", typeName, assemblyName));
+			return type;
+		}
+
+		private static bool IsAllowed(Type type)
+		{
+			if (type.IsArray)
+				return IsAllowed(type.GetElementType());
+			Type definition = type.IsGenericType ? type.GetGenericTypeDefinition() : type;
+			bool allowed = definition.IsPrimitive || definition.Assembly == typeof(DeserializeBinder).Assembly
+				|| Array.IndexOf(AllowedTypes, definition) >= 0
+				|| (definition.Assembly == typeof(object).Assembly && definition.Namespace == "System.Collections.Generic"
+					&& definition.Name.EndsWith("EqualityComparer`1"));
+			return allowed && Array.TrueForAll(type.GetGenericArguments(), IsAllowed);
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server's T-SQL engine: runs the T-SQL that the plug-in sends (DECLARE, SET/SELECT
-// @v = ..., IF [NOT] EXISTS ... BEGIN ... END ELSE, IDENT_CURRENT('T'), @-variables and parameters)
-// statement by statement on SQLite through Mono.Data.Sqlite.
+// @v = ..., IF [NOT] EXISTS ... BEGIN ... END ELSE, IDENT_CURRENT('T'), SCOPE_IDENTITY(), @-variables
+// and parameters) statement by statement on SQLite through Mono.Data.Sqlite.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -280,7 +280,7 @@ namespace Stubs.SqlServer
 
         static TSqlException Undeclared(string name) { return new TSqlException("Must declare the scalar variable \"" + name + "\"."); }
 
-        /// <summary>The statement as SQLite text, with IDENT_CURRENT rewritten and the variables bound.</summary>
+        /// <summary>The statement as SQLite text, with IDENT_CURRENT and SCOPE_IDENTITY rewritten and the variables bound.</summary>
         SqliteCommand Command(List<string> t)
         {
             var cmd = con.CreateCommand();
@@ -301,6 +301,12 @@ namespace Stubs.SqlServer
                     // numeric, as SQL Server gives it: a REAL expression goes out as numeric
                     s = "(select cast(seq as real) from sqlite_sequence where name = " + t[i + 2] + " collate nocase)";
                     i += 3;
+                }
+                else if (lower == "scope_identity" && i + 2 < t.Count && t[i + 1] == "(" && t[i + 2] == ")")
+                {
+                    // the row id of this batch's last insert (batches run one at a time), numeric as SQL Server gives it
+                    s = "cast(last_insert_rowid() as real)";
+                    i += 2;
                 }
                 else if (lower == "getdate" && i + 2 < t.Count && t[i + 1] == "(" && t[i + 2] == ")")
                 {

@@ -13,11 +13,13 @@ namespace MidaZa.Tests
     [Collection("Host")] // see AlgorithmTests
     public class BlockInfoManagerTests
     {
-        // A spot of the schedule (no MELTEVAN link) with an Artist value.
-        private static SpotElem Song(int id, string artist, string name = null)
+        // A spot of the schedule (no MELTEVAN link) with an Artist value, and a Mood value when given.
+        private static SpotElem Song(int id, string artist, string name = null, string mood = null)
         {
             var item = new MediaItem { Id = id, Name = name ?? "song" + id, Freq = 1000, Samples = 30000 };
             item.UserAttributes.Add(new MediaUserAttribute { Id = 3, Name = "Artist", Value = artist, AttrValId = 30 + id });
+            if (mood != null)
+                item.UserAttributes.Add(new MediaUserAttribute { Id = 4, Name = "Mood", Value = mood, AttrValId = 40 + id });
             return new SpotElem(item);
         }
 
@@ -79,6 +81,9 @@ namespace MidaZa.Tests
             var listed = Separated(10, BlockMediaType.MUSIC, "Q");
             Assert.True(manager.CheckElemAttribute(listed, Song(10, "X"), "noon"));
             Assert.False(manager.CheckElemAttribute(Separated(10, BlockMediaType.MUSIC, "Q", "X"), Song(10, "X"), "noon"));
+            // A listed value counts under the rule's attribute only, not under another one.
+            var moods = Manager(null, Block("NOON", BlockMediaType.MUSIC, "12:00:00"), Block("m1205", BlockMediaType.MUSIC, "12:05:00", Song(1, "Y", mood: "X")));
+            Assert.True(moods.CheckElemAttribute(Separated(10, BlockMediaType.MUSIC, "X"), Song(10, "Q", mood: "X"), "noon"));
 
             var inactive = Separated(10, BlockMediaType.MUSIC);
             inactive.Rules[0].IsActive = false;
@@ -112,6 +117,26 @@ namespace MidaZa.Tests
             Assert.Single(manager[TimeSpan.Parse("12:06:00")].SpotElems);
             Assert.True(manager.CheckElemAttribute(Separated(10, BlockMediaType.MUSIC), Song(10, "F"), "noon"));
             Assert.False(manager.CheckElemAttribute(Separated(10, BlockMediaType.NEWS), Song(10, "F"), "noon"));
+        }
+
+        [Fact]
+        public void LoadingKeepsTheRootAttributesAndReloadingFollowsTheStartTime()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(new XElement("Schedule", new XAttribute("Date", "2026-03-02"), new XAttribute("Station", "1"),
+                Block("m1200", BlockMediaType.MUSIC, "12:00:00", Song(1, "X")), Block("m1210", BlockMediaType.MUSIC, "12:10:00", Song(2, "Y"))).ToString());
+            var manager = new BlockInfoManager();
+            manager.Load(doc, null);
+
+            Assert.Equal(2, doc.DocumentElement.Attributes.Count);
+            Assert.All(doc.DocumentElement.Attributes.Cast<XmlAttribute>(), x => Assert.Same(doc.DocumentElement, x.OwnerElement));
+            Assert.All(manager.BlocksInfo, x => Assert.Single(x.SpotElems));
+
+            var block = doc.DocumentElement.ChildNodes[1];
+            block.SelectSingleNode("Time").InnerText = ((int)TimeSpan.Parse("12:20:00").TotalMilliseconds).ToString();
+            manager.Reload(doc, block);
+            Assert.Null(manager[TimeSpan.Parse("12:10:00")]);
+            Assert.Equal("m1210", manager[TimeSpan.Parse("12:20:00")].FileName);
         }
 
         private static Algorithm Algorithm(Settings settings, BlockInfoManager manager, out BlockMeltevanType type, params AttributeValue[] attrs)

@@ -193,6 +193,9 @@ namespace MidaZa.Tests
                 Assert.Equal(new[] { "Meltevan", "Mood" }, attributes.Select(a => a.Name));
                 Assert.Equal(ElemTypes, attributes[0].Values.Select(v => v.Name));
                 Assert.Equal(new[] { "Calm" }, attributes[1].Values.Select(v => v.Name));
+                // The attribute's id, and each value's own id.
+                Assert.Equal(Scalar(db, "select id from ATTRIBS where Name = @p0", "Mood"), attributes[1].Id);
+                Assert.Equal(Scalar(db, "select id from ATTRIB_VALS where Name = @p0", "Calm"), attributes[1].Values[0].Id);
             }
         }
 
@@ -215,14 +218,13 @@ namespace MidaZa.Tests
         }
 
         [Fact]
-        public void Select_LogsABadQuery_AndGivesAnEmptyTable()
+        public void Select_LogsABadQuery_AndThrows()
         {
             using (var host = new TestHost(demoData: false))
             using (var db = new MeltevanDbAccessor(host.ConnectionString))
             {
-                var table = db.Select("select id from NOWHERE");
+                Assert.ThrowsAny<SqlException>(() => db.Select("select id from NOWHERE"));
 
-                Assert.Equal(0, table.Rows.Count);
                 Assert.Contains("NOWHERE", File.ReadAllText(Path.Combine(host.Root, "debug.log")));
             }
         }

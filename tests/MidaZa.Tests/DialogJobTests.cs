@@ -287,6 +287,19 @@ namespace MidaZa.Tests
                             Thread.Sleep(10);
                         }
                         messages.AddRange(list.Items.Cast<string>());
+
+                        // Morning is no longer among the schedule folders, with the support schedule on.
+                        host.Sql("delete from SCHEDULES where id = 1");
+                        Get<Settings>(w.Ctrl, "AlgorithmSettings").UseSupportSchedule = true;
+                        dialogs.Expect<ChangeScheduleDate>(f => Click(f, "ApplyBtn"));
+                        w.Click("FillEmptyBlocksMenuItem");
+                        var missing = string.Format(Text("UnableGetSchedule_Str"), "Morning");
+                        for (int i = 0; i < 300 && !list.Items.Contains(missing); i++)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(10);
+                        }
+                        Assert.Contains(missing, list.Items.Cast<string>());
                     }
                 });
                 // Both station IDs share the category of the one put in at 08:00.

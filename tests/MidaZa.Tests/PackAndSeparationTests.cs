@@ -88,6 +88,14 @@ namespace MidaZa.Tests
                             Click(e, "ApplyBtn");
                         }));
                         ClickRow(f, "PacksDataGridView", 0);
+                        // Cancelled after a refused service time: the pack stays as it was.
+                        Within(() => Click(f, "EditBatchButton"), d2 => d2.Expect<SchedulePackEditor>(e =>
+                        {
+                            Get<TextBox>(e, "BatchNameTextBox").Text = "Workdays";
+                            Get<TextBox>(e, "BlockServiceTimeTextBox").Text = "";
+                            messages.AddRange(Within(() => Click(e, "ApplyBtn"), d3 => d3.ExpectMessage(DialogResult.OK)));
+                            Click(e, "CancelBtn");
+                        }));
                         Within(() => Click(f, "EditBatchButton"), d2 => d2.Expect<SchedulePackEditor>(e => Click(e, "ApplyBtn")));
                         Click(f, "ApplyBtn");
                     }));
@@ -97,7 +105,7 @@ namespace MidaZa.Tests
 
                 Assert.Contains(Text("FieldNameIsEmpty"), messages[0]);
                 Assert.Contains(string.Format(Text("PackWithNameExists_Str"), "Weekend"), messages[1]);
-                Assert.Equal(3, messages.Count);
+                Assert.Equal(4, messages.Count);
             }
         }
 

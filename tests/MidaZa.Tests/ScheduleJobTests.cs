@@ -4,9 +4,11 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using BrariDor;
 using BrariDor.DataAccess;
+using BrariDor.Forms;
 using BrariDor.Objects;
 using MidaZa.Handler;
 using Solrovan.Actions;
@@ -41,7 +43,11 @@ namespace MidaZa.Tests
                     Block("m0700", BlockMediaType.MUSIC, "07:00:00", 64, Elem("Station ID Long", 2, 9.8, filler: true)),
                     Block("m0800", BlockMediaType.MUSIC, "08:00:00", 64, Elem("Station ID Long", 2, 9.8, filler: true)),
                     Block("m0830", BlockMediaType.COMMERCIALS, "08:30:00", 47, Elem("Auto Dealer 30s", 1, 29)),
-                    Block("m0900", BlockMediaType.NEWS, "09:00:00", 60));
+                    Block("m0900", BlockMediaType.NEWS, "09:00:00", 60),
+                    // 30 s from samples and 30 s from Size leave 64 s to fill.
+                    Block("m0930", BlockMediaType.MUSIC, "09:30:00", 124, Elem("Live Read", 3, 30),
+                        new XElement("ELEM", new XElement("ID", 2), new XElement("Size", 30000), new XElement("FONO_INFO", new XElement("Type", 3),
+                            new XElement("FONO_STRING_INFO", new XElement("Name", "Sponsor"))))));
                 var messages = new List<string>();
 
                 var editor = Fill(Content(host, settings, "Morning", messages, "08:00:00", "10:00:00"));
@@ -56,10 +62,11 @@ namespace MidaZa.Tests
                 Assert.Equal(12, (int)Block(day, "m0800").Element("CurId"));
                 // Filler before the traffic entry goes in front of the commercials, the rest after.
                 Assert.Equal("Morning Opener*,Auto Dealer 30s,Evening Closer*", Names(day, "m0830"));
+                Assert.Equal("Station ID Short*,Filler Song Pop*,Live Read,Sponsor", Names(day, "m0930"));
                 // Played count: one more than the most played spot of the same runtime.
                 Assert.Equal(6L, Convert.ToInt64(host.Sql("select SCH_ORDER from PH_TO_ATTRVALS where PH_Id = @p0 and AttrVal_Id = @p1", 14, 29)));
-                Assert.Equal(2, editor.ProcResult.BlocksCount[BlockMediaType.MUSIC]);
-                Assert.Equal(1, editor.ProcResult.BlocksProc[BlockMediaType.MUSIC]);
+                Assert.Equal(3, editor.ProcResult.BlocksCount[BlockMediaType.MUSIC]);
+                Assert.Equal(2, editor.ProcResult.BlocksProc[BlockMediaType.MUSIC]);
                 Assert.Equal(1, editor.ProcResult.BlocksProc[BlockMediaType.COMMERCIALS]);
                 Assert.False(editor.ProcResult.BlocksProc.ContainsKey(BlockMediaType.NEWS));
                 Assert.Contains(messages, x => x.Contains("08:00:00"));
@@ -248,10 +255,81 @@ namespace MidaZa.Tests
                 // Evening has no folder and so no sets.
                 var error = Assert.Throws<ActionResultException>(() => action.Do(null, args));
                 Assert.Contains("Evening", error.InnerException.Message);
+                // A day that fails to be processed.
+                SaveSets("Morning", Set(BlockMediaType.MUSIC, Attr("MeltevanSong", AttributeType.Music, "Pop")));
+                WriteTemplate(host, "Morning", BadBlock());
+                args.Schedules[0] = "Morning";
+                error = Assert.Throws<ActionResultException>(() => action.Do(null, args));
+                Assert.Equal("Can`t schedule handle", error.InnerException.Message);
                 // Without the plug-in's start there are no packs.
                 MeltevanPackages.PackManager = null;
                 Assert.Throws<ActionResultException>(() => action.Do(null, args));
             }
+        }
+
+        [Fact]
+        public void ProgressTellsOfAScheduleThatFailedAndStopsWhenClosed()
+        {
+            using (var host = new TestHost())
+            {
+                var settings = StartPlugin();
+                SaveSets("Morning", Set(BlockMediaType.MUSIC, Attr("MeltevanSong", AttributeType.Music, "Pop")));
+                WriteTemplate(host, "Morning", BadBlock());
+                var manager = new MeltevanManager { DataAccessor = new MeltevanDbAccessor(host.ConnectionString) };
+                var messages = new List<string>();
+                bool stopped = false;
+                Ui.Run(() =>
+                {
+                    using (var progress = new MeltevanProgress(manager, new List<XmlEditorContent> { Content(host, settings, "Morning", messages) }))
+                        progress.ShowDialog();
+
+                    // Closed with the window's close button while the worker runs.
+                    using (var release = new ManualResetEventSlim())
+                    using (var dialogs = new Dialogs())
+                    using (var progress = new MeltevanProgress(manager, new List<XmlEditorContent> { Content(host, settings, "Morning", new List<string>()) }))
+                    {
+                        progress.OnSendTextEvent += text => release.Wait();
+                        dialogs.Expect<MeltevanProgress>(f =>
+                        {
+                            ThreadPool.QueueUserWorkItem(x => { Thread.Sleep(200); release.Set(); });
+                            f.Close();
+                        });
+                        progress.ShowDialog();
+                        stopped = progress.Abort && !Ui.Get<Thread>(progress, "algorithmWorker").IsAlive;
+                    }
+                });
+                Assert.Contains(string.Format(Ui.Text("ScheduleProcessFinish_Str"), "Morning", Ui.Text("ScheduleNotProcessed_Str")), messages);
+                Assert.True(stopped);
+                Assert.False(File.Exists(host.DayFile("Morning", Day)));
+            }
+        }
+
+        [Fact]
+        public void RandomSelectionTakesAnySpotOfTheChosenRuntime()
+        {
+            using (var host = new TestHost())
+            {
+                AddStationId(host);
+                var settings = StartPlugin();
+                var stationId = Attr("StationID", AttributeType.Jingle, "Station");
+                stationId.SelType = SelectType.Random;
+                SaveSets("Morning", Set(BlockMediaType.MUSIC, stationId, Attr("MeltevanSong", AttributeType.Music, "Pop")));
+                WriteTemplate(host, "Morning", Enumerable.Range(0, 20).Select(i => Block("m" + i, BlockMediaType.MUSIC, i + ":00:00", 64)).ToArray());
+
+                Fill(Content(host, settings, "Morning", new List<string>()));
+
+                // Always the least played of the two 4 s station IDs would alternate block by block.
+                var day = SavedDay(host, "Morning");
+                var picks = Enumerable.Range(0, 20).Select(i => Names(day, "m" + i).Split(',')[0]).ToList();
+                Assert.Contains(true, picks.Zip(picks.Skip(1), (a, b) => a == b));
+            }
+        }
+
+        // A block whose start time is not a number.
+        private static XElement BadBlock()
+        {
+            return new XElement("root", new XElement("FileName", "m0800"), new XElement("Type", (int)BlockMediaType.MUSIC),
+                new XElement("Time", "x"), new XElement("Size", 64000), new XElement("CurId", 10), new XElement("ValStorage"));
         }
 
         // A set of StationID, whose spots keep 60 minutes away from spots of their Category value, and a song.

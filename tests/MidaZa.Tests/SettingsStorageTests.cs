@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using BrariDor;
 using BrariDor.Objects;
@@ -142,6 +144,15 @@ namespace MidaZa.Tests
                 var again = new MeltevanSettings { CurrentSchedule = new Schedule(1, "Day", folder) };
                 again.Load();
                 Assert.Equal(new[] { "Music", "News" }, again.Attributes.Select(x => x.MeltevanTypeName));
+
+                // No schedule any more: its sets are saved and none are loaded.
+                again.CurrentSchedule = null;
+                Assert.Empty(again.Attributes);
+
+                // A file that holds a type no set holds is not read.
+                using (var file = File.Create(Path.Combine(folder, MeltevanSettings.GetMeltevanSettingsFileName())))
+                    new BinaryFormatter().Serialize(file, new System.Collections.ArrayList { "Music" });
+                Assert.Throws<SerializationException>(() => new MeltevanSettings { CurrentSchedule = new Schedule(1, "Day", folder) }.Load());
             }
         }
 

@@ -91,9 +91,8 @@ namespace BrariDor.DataAccess
                 addAttrbuteQuery += string.Format("IF NOT EXISTS(select *from ATTRIBS where Type={0} and nick='{1}') ", Convert.ToInt32(attrType), AttributeNick);
                 addAttrbuteQuery += "BEGIN ";
                 addAttrbuteQuery += string.Format("insert into ATTRIBS (Name, Type, NICK) values ('Meltevan', {0}, '{1}') ", Convert.ToInt32(attrType), AttributeNick);
-                // IDENT_CURRENT returns the last identity issued for ATTRIBS in any session. Under
-                // concurrent inserts it can point at another session's row.
-                addAttrbuteQuery += "select @ATTR_ID=IDENT_CURRENT('ATTRIBS') ";
+                // SCOPE_IDENTITY returns the identity that this batch's insert issued.
+                addAttrbuteQuery += "select @ATTR_ID=SCOPE_IDENTITY() ";
                 foreach (DercoElemType meltevanType in Enum.GetValues((typeof(DercoElemType))))
                 {
                     addAttrbuteQuery += string.Format("IF NOT EXISTS(select *from ATTRIB_VALS where Type={0} and attr_id=@ATTR_ID and Name='{1}') ", Convert.ToInt32(attrType), meltevanType.ToString());
@@ -178,9 +177,10 @@ namespace BrariDor.DataAccess
             // with a NULL attr_id.
             addAttributeValueQuery += string.Format("select @ATTR_ID = id from ATTRIBS where nick='{0}' and Type={1} ", AttributeNick, Convert.ToInt32(type));
             addAttributeValueQuery += string.Format("insert into ATTRIB_VALS (Name, Type, attr_id) values (@NAME, {0}, @ATTR_ID) ", Convert.ToInt32(type));
-            // IDENT_CURRENT comes back as numeric, so the result is unboxed as decimal and then
-            // cast to int on line 176. A direct (int) unbox would throw InvalidCastException.
-            addAttributeValueQuery += "select IDENT_CURRENT('ATTRIB_VALS') as Id ";
+            // SCOPE_IDENTITY (the id of this batch's insert) comes back as numeric, so the result
+            // is unboxed as decimal and then cast to int below. A direct (int) unbox would throw
+            // InvalidCastException.
+            addAttributeValueQuery += "select SCOPE_IDENTITY() as Id ";
             try
             {
                 this.dbConnection.Open();
@@ -365,7 +365,7 @@ namespace BrariDor.DataAccess
         public List<D2Attribute> GetAllUserAttributes(AttributeType attr_type)
         {
             List<D2Attribute> attribs = new List<D2Attribute>();
-            var selectQuery = string.Format("select ATTRIB_VALS.id as AttrId, ATTRIB_VALS.attr_id as AttrValId, ATTRIBS.name as AttrName, " +
+            var selectQuery = string.Format("select ATTRIB_VALS.attr_id as AttrId, ATTRIB_VALS.id as AttrValId, ATTRIBS.name as AttrName, " +
                 "ATTRIB_VALS.name as AttrValName from ATTRIB_VALS " +
                 "JOIN ATTRIBS on ATTRIBS.id=ATTRIB_VALS.attr_id " +
                 "where ATTRIB_VALS.attr_id<>1 and ATTRIB_VALS.Type={0}", (int)attr_type);
@@ -375,9 +375,6 @@ namespace BrariDor.DataAccess
                 return attribs;
             foreach (DataRow row in attrValues.Rows)
             {
-                // Despite the aliases, AttrId holds ATTRIB_VALS.id and AttrValId holds
-                // ATTRIB_VALS.attr_id. The Id of the group and the Id of each value are filled
-                // from these columns as aliased.
                 int attrId = (int)row["AttrId"];
                 string attrName = (string)row["AttrName"];
                 // Values are grouped by attribute name, not by id. The group takes its Id from the
@@ -431,8 +428,7 @@ namespace BrariDor.DataAccess
 
         public Network GetNetwork(int id)
         {
-            // Rows[0] throws IndexOutOfRangeException when no network has this id, or when Select
-            // swallowed an error and returned an empty table.
+            // Rows[0] throws IndexOutOfRangeException when no network has this id.
             return RowToNetwork(Select($"SELECT * FROM NETWORKS WHERE id = {id}").Rows[0]);
         }
 
@@ -456,8 +452,8 @@ namespace BrariDor.DataAccess
         }
 
         /// <summary>
-        /// Fill opens and closes dbConnection itself when it is closed. Any exception is only
-        /// logged, and an empty table is returned, so callers cannot tell a failure from no rows.
+        /// Fill opens and closes dbConnection itself when it is closed. Any exception is logged
+        /// and thrown on, so callers do not take a failure for no rows.
         /// </summary>
         public DataTable Select(string selectQueryText)
         {
@@ -471,6 +467,7 @@ namespace BrariDor.DataAccess
                 catch (Exception ex)
                 {
                     DebugLog.DoDbgLog("BRARIDOR", "MSG", $"{ex.Message}\n{ex.StackTrace}", EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
+                    throw;
                 }
             }
             return dt;
@@ -498,6 +495,7 @@ namespace BrariDor.DataAccess
                 catch (Exception ex)
                 {
                     DebugLog.DoDbgLog("BRARIDOR", "MSG", $"{ex.Message}\n{ex.StackTrace}", EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
+                    throw;
                 }
             }
             return dt;

@@ -89,11 +89,13 @@ namespace BrariDor.Forms
 
         private void AddCategoryButton_Click(object sender, EventArgs e)
         {
-            var categoryManager = new CategoryManager(this.meltevanManager, currentAttributeType);
-            if (DialogResult.OK != categoryManager.ShowDialog())
-                return;
+            using (var categoryManager = new CategoryManager(this.meltevanManager, currentAttributeType))
+            {
+                if (DialogResult.OK != categoryManager.ShowDialog())
+                    return;
 
-            AttributeMerge(categoryItems, categoryManager.GetCategoryItems());
+                AttributeMerge(categoryItems, categoryManager.GetCategoryItems());
+            }
             UpdateCategoriesList();
         }
 

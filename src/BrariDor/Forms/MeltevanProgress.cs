@@ -147,11 +147,15 @@ namespace BrariDor.Forms
 
 				DateTime start = DateTime.Now;
 
+				bool processed = false;
 				try
 				{
-					editor.ChangeXml();
+					processed = editor.ChangeXml();
 				}
-				catch { }
+				catch (Exception ex)
+				{
+					editor.SendEvent(ex.Message);
+				}
 
 				TimeSpan span = DateTime.Now - start;
 
@@ -161,8 +165,9 @@ namespace BrariDor.Forms
 				string taskCompleteTime = (span.TotalSeconds > 60) ? string.Format(global::MidaZa.Properties.Resources.Minutes_Str, span.TotalMinutes) :
 					string.Format(global::MidaZa.Properties.Resources.Seconds_Str, Math.Round(span.TotalSeconds, 2));
 
+				// A schedule that failed or was not saved has "not processed" for its result.
 				string endTimeLog = string.Format(global::MidaZa.Properties.Resources.ScheduleProcessFinish_Str,
-					procContent.ScheduleFolder.Name, taskCompleteTime);
+					procContent.ScheduleFolder.Name, processed ? taskCompleteTime : global::MidaZa.Properties.Resources.ScheduleNotProcessed_Str);
 
 				editor.SendEvent(endTimeLog);
 
@@ -224,6 +229,17 @@ namespace BrariDor.Forms
 			}
 
 			DialogResult = DialogResult.Cancel;
+		}
+
+		/// <summary>
+		/// Closing the dialog any other way than Cancel or the end of the run stops the worker as
+		/// Cancel does.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (!Abort && algorithmWorker != null && algorithmWorker.IsAlive && DialogResult != DialogResult.OK)
+				CancelBtn_Click(this, EventArgs.Empty);
+			base.OnFormClosing(e);
 		}
 
 		private void OnTimeTick(object sender, EventArgs e)

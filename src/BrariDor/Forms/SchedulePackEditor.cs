@@ -260,24 +260,13 @@ namespace BrariDor.Forms
                 }
             }
 
-            schedulePack.PackName = newName;
-            schedulePack.Description = DescriptionTextBox.Text.Trim();
-            // The pack takes this list itself, along with any adds and removes made in the dialog.
-            schedulePack.Schedules = networkSchedules;
-            schedulePack.AssociatedProcessing = AssociatedProcCheckBox.Checked;
-            schedulePack.NotUseServiceTimeWithZeroRuntime = NotUseServiceTimeWithZeroRuntimeCheckBox.Checked;
-            schedulePack.HandleBlockWithZeroPlanDuration = HandleBlockWithZeroPlanDurationCheckBox.Checked;
-
+            int serviceTime;
             try
             {
                 // The value is parsed even when the text box is disabled. An empty, non-numeric or
                 // out-of-Int32-range value throws, the message is shown, and the dialog stays
-                // open.
-                schedulePack.ServiceTime = Convert.ToInt32(BlockServiceTimeTextBox.Text.Trim());
-
-                // Negative values are clamped to zero, so "-5" becomes 0.
-                if (schedulePack.ServiceTime < 0)
-                    schedulePack.ServiceTime = 0;
+                // open with the pack unchanged.
+                serviceTime = Convert.ToInt32(BlockServiceTimeTextBox.Text.Trim());
             }
             catch (Exception ex)
             {
@@ -285,6 +274,19 @@ namespace BrariDor.Forms
                     MessageBoxIcon.Error);
                 return;
             }
+
+            schedulePack.PackName = newName;
+            schedulePack.Description = DescriptionTextBox.Text.Trim();
+            // The pack takes this list itself, along with any adds and removes made in the dialog.
+            schedulePack.Schedules = networkSchedules;
+            schedulePack.AssociatedProcessing = AssociatedProcCheckBox.Checked;
+            schedulePack.NotUseServiceTimeWithZeroRuntime = NotUseServiceTimeWithZeroRuntimeCheckBox.Checked;
+            schedulePack.HandleBlockWithZeroPlanDuration = HandleBlockWithZeroPlanDurationCheckBox.Checked;
+            schedulePack.ServiceTime = serviceTime;
+
+            // Negative values are clamped to zero, so "-5" becomes 0.
+            if (schedulePack.ServiceTime < 0)
+                schedulePack.ServiceTime = 0;
 
             // Setting DialogResult closes the modal dialog. Cancel closes through CancelBtn's own
             // DialogResult.

@@ -117,13 +117,15 @@ namespace BrariDor.Forms
         private void AddBatchButton_Click(object sender, EventArgs e)
         {
             SchedulePack packType = new SchedulePack();
-            SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, packType);
-            // The editor calls this to reject a name that is already in use in the working list.
-            editor.OnCheckPackName += new CheckPackName(this.OnCheckPackName);
-
-            if (DialogResult.Cancel == editor.ShowDialog())
+            using (SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, packType))
             {
-                return;
+                // The editor calls this to reject a name that is already in use in the working list.
+                editor.OnCheckPackName += new CheckPackName(this.OnCheckPackName);
+
+                if (DialogResult.Cancel == editor.ShowDialog())
+                {
+                    return;
+                }
             }
             // The new pack is added only when the editor did not return Cancel.
             tmpPackManager.Add(packType);
@@ -143,11 +145,13 @@ namespace BrariDor.Forms
                 return;
             }
             SchedulePack dm = view.SchedulePack;
-            SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, dm);
-            editor.OnCheckPackName += new CheckPackName(this.OnCheckPackName);
-            if (DialogResult.Cancel == editor.ShowDialog())
+            using (SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, dm))
             {
-                return;
+                editor.OnCheckPackName += new CheckPackName(this.OnCheckPackName);
+                if (DialogResult.Cancel == editor.ShowDialog())
+                {
+                    return;
+                }
             }
             UpdatePackList();
         }

@@ -289,7 +289,7 @@ namespace BrariDor.Objects
                             indAndMeltevan.First = index - 1;
                             indAndMeltevan.Second = formedElems[k][index - 1];
 
-                            if(Math.Abs(durationToFill - formedAmount) > Math.Abs(durationToFill - GetAmount(result)))
+                            if(Math.Abs(durationToFill - formedAmount) < Math.Abs(durationToFill - GetAmount(result)))
                             {
                                 indAndMeltevan.First = index;
                                 indAndMeltevan.Second = meltevanElem;

@@ -70,9 +70,7 @@ namespace BrariDor.Objects
                     }
                     else
                     {
-                        // This match tests only the value, not the attribute name, so an elem
-                        // attribute of another name with a listed value is also taken.
-                        valuesAttribs = elemAttribs.FindAll(user_attrib => attrib.Values.Exists(x => x.Name == user_attrib.Value));
+                        valuesAttribs = elemAttribs.FindAll(user_attrib => user_attrib.Name == attrib.Name && attrib.Values.Exists(x => x.Name == user_attrib.Value));
                         if (valuesAttribs.Count == 0) continue;
                     }
 

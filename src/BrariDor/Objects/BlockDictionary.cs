@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Solrovan;
 using Solrovan.AirSchedule;
+using Solrovan.Sys;
 namespace BrariDor.Objects
 {
     /// <summary>
@@ -99,8 +100,8 @@ namespace BrariDor.Objects
             foreach (IScheduleFolder item in scheduleFolders)
             {
                 ISchedule schedule = null;
-                // Any failure while reading one schedule is swallowed so the remaining schedules
-                // are still processed; the schedule is disposed either way.
+                // Any failure while reading one schedule is logged and the remaining schedules are
+                // still processed; the schedule is disposed either way.
                 try
                 {
                     if (!packSchedules.Contains(item.Name))
@@ -153,7 +154,10 @@ namespace BrariDor.Objects
                     }
                     settings.Dispose();
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    DebugLog.DoDbgLog("BRARIDOR", "MSG", string.Format("{0}\n{1}", ex.Message, ex.StackTrace), EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
+                }
                 if (schedule != null)
                 {
                     schedule.Dispose();

@@ -23,15 +23,15 @@ namespace BrariDor.Objects
 
         /// <summary>
         /// Returns the default value when empty. The count check and the dequeue take the lock
-        /// separately, so with several readers the dequeue can still find the queue empty.
+        /// together, so several readers can share the queue.
         /// </summary>
         public T PopData()
         {
-            if(Count == 0)
-                return default(T);
             T evt;
             lock(queueData)
             {
+                if(queueData.Count == 0)
+                    return default(T);
                 evt = queueData.Dequeue();
             }
             return evt;

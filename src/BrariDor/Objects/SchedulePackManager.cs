@@ -112,10 +112,11 @@ namespace BrariDor.Objects
                 MessageBox.Show(String.Format(global::MidaZa.Properties.Resources.RollbackChanges_Str, ""), global::MidaZa.Properties.Resources.Warning_Str, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
             }
-            FileStream fileStream = File.Open(filepath, FileMode.Create, FileAccess.Write);
-            BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(fileStream, schedulePacks);
-            fileStream.Close();
+            using (FileStream fileStream = File.Open(filepath, FileMode.Create, FileAccess.Write))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                bf.Serialize(fileStream, schedulePacks);
+            }
 
             // Remembers the write time so the next save can spot changes made by others.
             LastModifySettingsDate = File.GetLastWriteTime(filepath);

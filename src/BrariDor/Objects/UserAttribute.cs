@@ -71,6 +71,7 @@ namespace BrariDor.Objects
             }
         }
 
+        [field: NonSerialized]
         public event UpdateScheduleOrder OnUpdateScheduleOrder;
 
         /// <summary>

@@ -52,8 +52,8 @@ namespace BrariDor.Objects
         }
 
         /// <summary>
-        /// Returns false when the schedule cannot be opened or has no blocks, or when the run is
-        /// aborted.
+        /// Returns false when the schedule cannot be opened or has no blocks, when the run is
+        /// aborted, or when processing fails; then the schedule is not saved.
         /// </summary>
         public bool ChangeXml()
         {
@@ -419,6 +419,7 @@ namespace BrariDor.Objects
             catch (Exception ex)
             {
                 DebugLog.DoDbgLog("BRARIDOR", "ERROR", ex.Message, EVT_LOG_TYPE.EVT_LOG_TYPE_FATAL_ERROR);
+                return false;
             }
             finally
             {
@@ -473,9 +474,10 @@ namespace BrariDor.Objects
                 XmlNode startThisNode = elem.SelectSingleNode("FONO_INFO/StartThis");
                 XmlNode startNextNode = elem.SelectSingleNode("FONO_INFO/StartNext");
 
+                double dur = 0;
                 if (freqNode != null && realsizeNode != null)
                 {
-                    double dur = Convert.ToDouble(realsizeNode.InnerText);
+                    dur = Convert.ToDouble(realsizeNode.InnerText);
 
                     if (rollInNode != null)
                     {
@@ -499,7 +501,7 @@ namespace BrariDor.Objects
                     runtimeDur += Math.Round(dur, 2, MidpointRounding.AwayFromZero);
                 }
 
-                if (runtimeDur == 0)
+                if (dur == 0)
                 {
                     // Size is divided by 1000 so that it is in the same seconds unit as the
                     // sample-based runtime.

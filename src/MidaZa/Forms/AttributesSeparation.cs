@@ -159,10 +159,12 @@ namespace MidaZa.Forms
     {
       AttributeSeparationRule rule = new AttributeSeparationRule();
 
-      EditAttributeSeparation rule_edit = new EditAttributeSeparation(_manager, rule);
-      if (DialogResult.Cancel == rule_edit.ShowDialog())
+      using (EditAttributeSeparation rule_edit = new EditAttributeSeparation(_manager, rule))
       {
-        return;
+        if (DialogResult.Cancel == rule_edit.ShowDialog())
+        {
+          return;
+        }
       }
 
       // The new rule joins the list only when the editor is not cancelled.
@@ -175,10 +177,12 @@ namespace MidaZa.Forms
       AttributeSeparationRule rule = GetSelectedRule();
       if (rule == null) return;
 
-      EditAttributeSeparation rule_edit = new EditAttributeSeparation(_manager, rule);
-      if (DialogResult.Cancel == rule_edit.ShowDialog())
+      using (EditAttributeSeparation rule_edit = new EditAttributeSeparation(_manager, rule))
       {
-        return;
+        if (DialogResult.Cancel == rule_edit.ShowDialog())
+        {
+          return;
+        }
       }
 
       // The grid shows strings computed when it was bound, so it is rebuilt to show the edited

@@ -55,10 +55,10 @@ namespace MidaZa.Objects
                 // The clone is what gets the document root attributes, so the source XML keeps its
                 // original ELEM nodes.
                 XmlNode elem_node = elems_node[i].CloneNode(true);
-                // Each root attribute is copied onto the element so SpotElem.Load sees the
-                // schedule-level values as if they were its own.
+                // A copy of each root attribute is set on the element so SpotElem.Load sees the
+                // schedule-level values as if they were its own, and the root keeps them.
                 foreach (XmlAttribute attr in xml_doc.DocumentElement.Attributes)
-                    elem_node.Attributes.SetNamedItem(attr);
+                    elem_node.Attributes.SetNamedItem(attr.Clone());
                 SpotElem elem = new SpotElem();
                 elem.Load(elem_node);
                 SpotElems.Add(elem);
@@ -254,9 +254,17 @@ namespace MidaZa.Objects
             // Загрузить новую информацию о блоке
             BlockInfo block_info = new BlockInfo();
             block_info.Load(xml_doc, node);
-            // The block is replaced at the same position, so the index stays valid only while the
-            // start time is unchanged.
+            // The block is replaced at the same position; the index map follows a changed start
+            // time.
+            TimeSpan old_time = _blocksInfo[index].StarTime;
             _blocksInfo[index] = block_info;
+            if (old_time != block_info.StarTime)
+            {
+                int old_index;
+                if (_blocksInfoIndexes.TryGetValue(old_time, out old_index) && old_index == index)
+                    _blocksInfoIndexes.Remove(old_time);
+                _blocksInfoIndexes[block_info.StarTime] = index;
+            }
         }
 
         // Проверить элемент БЭ
