@@ -281,11 +281,16 @@ namespace MidaZa.Tests
                         w.Click("FillEmptyBlocksMenuItem");
                         Assert.Equal(0, dialogs.Pending);
                         var list = Get<ListBox>(w.Ctrl, "messagesList");
-                        for (int i = 0; i < 300 && !list.Items.Cast<string>().Any(x => x.Contains("08:30:00")); i++)
+                        // Lets the window's timer move messages into the list until one matches (3 s at most).
+                        Action<Func<string, bool>> waitFor = shown =>
                         {
-                            Application.DoEvents();
-                            Thread.Sleep(10);
-                        }
+                            for (int i = 0; i < 300 && !list.Items.Cast<string>().Any(shown); i++)
+                            {
+                                Application.DoEvents();
+                                Thread.Sleep(10);
+                            }
+                        };
+                        waitFor(x => x.Contains("08:30:00"));
                         messages.AddRange(list.Items.Cast<string>());
 
                         // Morning is no longer among the schedule folders, with the support schedule on.
@@ -294,11 +299,7 @@ namespace MidaZa.Tests
                         dialogs.Expect<ChangeScheduleDate>(f => Click(f, "ApplyBtn"));
                         w.Click("FillEmptyBlocksMenuItem");
                         var missing = string.Format(Text("UnableGetSchedule_Str"), "Morning");
-                        for (int i = 0; i < 300 && !list.Items.Contains(missing); i++)
-                        {
-                            Application.DoEvents();
-                            Thread.Sleep(10);
-                        }
+                        waitFor(x => x == missing);
                         Assert.Contains(missing, list.Items.Cast<string>());
                     }
                 });
