@@ -76,8 +76,8 @@ namespace MidaZa.Forms
 
         private void OnChangeAttributeType(object sender, EventArgs e)
         {
-            // Index + 1 relies on the combo listing every enum value after Undefinite in
-            // declaration order, with Undefinite being value 0.
+            // Index + 1 relies on the combo listing every enum value after Undefined in
+            // declaration order, with Undefined being value 0.
             AttributeType type = (AttributeType)this.AttributeTypesComboBox.SelectedIndex + 1;
             this.FillUserAttributesList(type);
         }

@@ -91,29 +91,29 @@ namespace MidaZa.Forms
         {
           // Flags are listed in a fixed order, each name followed by ';', for example two flags
           // give "name;name;", and no flags give an empty string.
-          string attribs = "";
+          string blocks = "";
           if ((_rule.Blocks & (int)BlockMediaType.COMMERCIALS) == (int)BlockMediaType.COMMERCIALS)
           {
-            attribs += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.COMMERCIALS));
+            blocks += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.COMMERCIALS));
           }
           if ((_rule.Blocks & (int)BlockMediaType.NEWS) == (int)BlockMediaType.NEWS)
           {
-            attribs += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.NEWS));
+            blocks += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.NEWS));
           }
           if ((_rule.Blocks & (int)BlockMediaType.PROGRAM) == (int)BlockMediaType.PROGRAM)
           {
-            attribs += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.PROGRAM));
+            blocks += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.PROGRAM));
           }
           if ((_rule.Blocks & (int)BlockMediaType.MUSIC) == (int)BlockMediaType.MUSIC)
           {
-            attribs += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.MUSIC));
+            blocks += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.MUSIC));
           }
           if ((_rule.Blocks & (int)BlockMediaType.BLOCK) == (int)BlockMediaType.BLOCK)
           {
-            attribs += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.BLOCK));
+            blocks += string.Format("{0};", NamesUtil.GetBlockName(BlockMediaType.BLOCK));
           }
 
-          return attribs;
+          return blocks;
         }
       }
 

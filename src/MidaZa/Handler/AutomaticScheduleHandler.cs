@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Linq;
@@ -91,11 +90,11 @@ namespace MidaZa.Handler
             /// Items are written as Item_0..Item_{n-1} under ScheduleElements with SchedulesCount =
             /// n; LoadFrom reads back by the same names.
             /// </summary>
-            public virtual void SaveTo(IValueContainer src, ISerializeOptions opt)
+            public virtual void SaveTo(IValueContainer dst, ISerializeOptions opt)
             {
-                src.SetValue("DayOffset", DayOffset.ToString());
-                src.SetValue("SchedulesCount", Schedules.Count);
-                IValueContainer sch = src.CreateNode("ScheduleElements","");
+                dst.SetValue("DayOffset", DayOffset.ToString());
+                dst.SetValue("SchedulesCount", Schedules.Count);
+                IValueContainer sch = dst.CreateNode("ScheduleElements","");
                 for (int i = 0; i < Schedules.Count; i++)
                    sch.CreateNode(String.Format("Item_{0}", i),"").SetValue("Schedule", Schedules[i]);
 
@@ -145,9 +144,9 @@ namespace MidaZa.Handler
             DoProgressive(target, arguments, null);
         }
         [Solrovan.Requirement("Thread", "Main")]
-        public void DoProgressive(object target, object arguments, IProgressCallback iprogr) {
+        public void DoProgressive(object target, object arguments, IProgressCallback callback) {
             // The proxy accepts a null callback passed from Do.
-            progress = new ProgressCallbackProxy(iprogr);
+            progress = new ProgressCallbackProxy(callback);
             BatchHandlerActionArgs args = (BatchHandlerActionArgs)arguments;
 
             if (MeltevanPackages.PackManager == null)
@@ -171,11 +170,10 @@ namespace MidaZa.Handler
             DateTime date = DateTime.Now.AddDays(args.DayOffset);
             DateTime total_date = date;
 
-            ArrayList schedules_list = new ArrayList(schedules);
             for (; date <= total_date; date = date.AddDays(1))
             {
                 ExecuteEvent(string.Format(Properties.Resources.ScheduleProcess_Str, date.ToShortDateString()));
-                foreach (IScheduleFolder folder in schedules_list)
+                foreach (IScheduleFolder folder in schedules)
                 {
                     try
                     {

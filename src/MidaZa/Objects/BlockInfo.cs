@@ -11,7 +11,7 @@ namespace MidaZa.Objects
         public BlockInfo()
         {
             Type = BlockMediaType.UNDEFINED;
-            StarTime = TimeSpan.Zero;
+            StartTime = TimeSpan.Zero;
             Size = TimeSpan.Zero;
             SpotElems = new List<SpotElem>();
         }
@@ -24,7 +24,7 @@ namespace MidaZa.Objects
 
         public BlockMediaType Type { get; set; } //!< Осуществляет доступ к свойству «тип».
 
-        public TimeSpan StarTime { get; set; } //!< Осуществляет доступ к свойству «начальное время».
+        public TimeSpan StartTime { get; set; } //!< Осуществляет доступ к свойству «начальное время».
 
         public TimeSpan Size { get; set; } //!< Осуществляет доступ к свойству «размер».
 
@@ -42,7 +42,7 @@ namespace MidaZa.Objects
 
             XmlNode start_time_node = node.SelectSingleNode("Time");
             if (start_time_node != null)
-                StarTime = new TimeSpan(0,0,0,0,Convert.ToInt32(start_time_node.InnerText));
+                StartTime = new TimeSpan(0,0,0,0,Convert.ToInt32(start_time_node.InnerText));
 
             XmlNode size_time_node = node.SelectSingleNode("Size");
             if (size_time_node != null)
@@ -122,7 +122,7 @@ namespace MidaZa.Objects
                         BlockInfo block_info = new BlockInfo();
                         block_info.Load(xml_doc, block_node);
                         // Однако, нельзя добавлять дубликаты
-                        if (!_blocksInfo.Exists(x => x.StarTime == block_info.StarTime))
+                        if (!_blocksInfo.Exists(x => x.StartTime == block_info.StartTime))
                             Add(block_info);
                     }
                     // В противном случае производим отбор только для указанных блоков
@@ -175,13 +175,13 @@ namespace MidaZa.Objects
                 // A null filter loads every block and skips start times that are already known.
                 Load(doc, null);
                 // Отсортировать блоки по времени
-                _blocksInfo.Sort((b1, b2) => b1.StarTime.CompareTo(b2.StarTime));
+                _blocksInfo.Sort((b1, b2) => b1.StartTime.CompareTo(b2.StartTime));
 
                 // The list was sorted just above, so the index is rebuilt from scratch; a later
                 // start time that is duplicated keeps the last position.
                 _blocksInfoIndexes.Clear();
                 for (int i = 0; i < _blocksInfo.Count; ++i)
-                    _blocksInfoIndexes[_blocksInfo[i].StarTime] = i;
+                    _blocksInfoIndexes[_blocksInfo[i].StartTime] = i;
             }
             catch
             {
@@ -202,7 +202,7 @@ namespace MidaZa.Objects
             _blocksInfo.Add(block_info);
             // A repeated start time overwrites the index entry, so the indexer reaches only the
             // most recently added block.
-            _blocksInfoIndexes[block_info.StarTime] = _blocksInfo.Count - 1;
+            _blocksInfoIndexes[block_info.StartTime] = _blocksInfo.Count - 1;
         }
 
         /// <summary>
@@ -256,14 +256,14 @@ namespace MidaZa.Objects
             block_info.Load(xml_doc, node);
             // The block is replaced at the same position; the index map follows a changed start
             // time.
-            TimeSpan old_time = _blocksInfo[index].StarTime;
+            TimeSpan old_time = _blocksInfo[index].StartTime;
             _blocksInfo[index] = block_info;
-            if (old_time != block_info.StarTime)
+            if (old_time != block_info.StartTime)
             {
                 int old_index;
                 if (_blocksInfoIndexes.TryGetValue(old_time, out old_index) && old_index == index)
                     _blocksInfoIndexes.Remove(old_time);
-                _blocksInfoIndexes[block_info.StarTime] = index;
+                _blocksInfoIndexes[block_info.StartTime] = index;
             }
         }
 
@@ -281,11 +281,11 @@ namespace MidaZa.Objects
 
             // The window reaches RelativeTime minutes on both sides of the fill block, bounds
             // included; with 10 at 12:00, blocks from 11:50 to 12:10 are checked.
-            TimeSpan start_time = starting_block.StarTime - TimeSpan.FromMinutes(rule.RelativeTime);
-            TimeSpan end_time = starting_block.StarTime + TimeSpan.FromMinutes(rule.RelativeTime);
+            TimeSpan start_time = starting_block.StartTime - TimeSpan.FromMinutes(rule.RelativeTime);
+            TimeSpan end_time = starting_block.StartTime + TimeSpan.FromMinutes(rule.RelativeTime);
             foreach (BlockInfo block_info in _blocksInfo)
             {
-                if (start_time > block_info.StarTime || block_info.StarTime > end_time)
+                if (start_time > block_info.StartTime || block_info.StartTime > end_time)
                     continue;
 
                 // Если при таких условиях блок не подходит, то пропускаем его
@@ -301,7 +301,7 @@ namespace MidaZa.Objects
                         // there.
                         if (conflict_data != null)
                         {
-                            conflict_data.BlockTime = block_info.StarTime;
+                            conflict_data.BlockTime = block_info.StartTime;
                             conflict_data.RemoteConflictSpot = elem;
                             conflict_data.ConflictAttribs = attrs;
                         }

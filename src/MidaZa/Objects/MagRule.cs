@@ -21,8 +21,8 @@ namespace MidaZa.Objects
             // The date is re-tagged as UTC without conversion, so ToFileTime does not shift it by
             // the local offset.
             schedule_date = DateTime.SpecifyKind(schedule_date, DateTimeKind.Utc);
-            long long_date = schedule_date.ToFileTime();
-            if (elem.MediaItem.RotationLimit.IsDateLimitActive && !elem.MediaItem.IsInRotation(long_date))
+            long file_time = schedule_date.ToFileTime();
+            if (elem.MediaItem.RotationLimit.IsDateLimitActive && !elem.MediaItem.IsInRotation(file_time))
                 return true;
 
             // Определяем день недели
