@@ -82,9 +82,9 @@ namespace BrariDor.DataAccess
             var addAttrbuteQuery = "DECLARE @ATTR_ID int ";            
             foreach (AttributeType attrType in Enum.GetValues(typeof(AttributeType)))
             {
-                // Unknown has no attribute row, so it is skipped.
+                // Undefined has no attribute row, so it is skipped.
                 if (attrType == AttributeType.Undefined) continue;
-                // The whole script is sent as one batch. Each non-Unknown AttributeType gets one
+                // The whole script is sent as one batch. Each non-Undefined AttributeType gets one
                 // ATTRIBS row with nick MELTEVAN, and inside the same BEGIN block one ATTRIB_VALS row
                 // for each DercoElemType. Values are only seeded when their attribute row is
                 // created in this run.
@@ -135,8 +135,8 @@ namespace BrariDor.DataAccess
         public List<AttributeValue> GetMeltevanAttributeValues(int meltevanAttributeId)
         {
             List<AttributeValue> valuesList = new List<AttributeValue>();
-            DataTable rows = Select(string.Format("select id, Name, Type from ATTRIB_VALS where attr_id={0} and Deleted=0", meltevanAttributeId));
-            foreach (DataRow row in rows.Rows)
+            DataTable table = Select(string.Format("select id, Name, Type from ATTRIB_VALS where attr_id={0} and Deleted=0", meltevanAttributeId));
+            foreach (DataRow row in table.Rows)
                 valuesList.Add(RowToAttributeValue(row));
             return valuesList;
         }
@@ -280,12 +280,12 @@ namespace BrariDor.DataAccess
             var spots = new List<SpotElem>();
             foreach (var spotId in resultIds)
             {                
-                var e = new SpotElem(SolrovanEnvironment.MdbEngineImpl.MdbGetById(spotId), attrValue.Name);
+                var spot = new SpotElem(SolrovanEnvironment.MdbEngineImpl.MdbGetById(spotId), attrValue.Name);
                 // The id of the passed-in value is overwritten with the attribute id each spot
                 // reports. When the spots differ, the id of the last spot wins.
-                if (attrValue.Id != e.MeltevanAttrId)
-                    attrValue.Id = e.MeltevanAttrId;
-                spots.Add(e);
+                if (attrValue.Id != spot.MeltevanAttrId)
+                    attrValue.Id = spot.MeltevanAttrId;
+                spots.Add(spot);
             }
             return spots;
         }
@@ -501,7 +501,7 @@ namespace BrariDor.DataAccess
             return dt;
         }
 
-        private static List<T> ConvertRows<T>(DataTable table, Fun<DataRow, T> fromRow)
+        private static List<T> ConvertRows<T>(DataTable table, Func<DataRow, T> fromRow)
         {
             var list = new List<T>();
             foreach (DataRow row in table.Rows)
@@ -511,24 +511,19 @@ namespace BrariDor.DataAccess
             return list;
         }
 
-        private List<T> GetAllRows<T>(string tableName, Fun<DataRow, T> fromRow)
+        private List<T> GetAllRows<T>(string tableName, Func<DataRow, T> fromRow)
         {
             return ConvertRows(Select("SELECT * FROM " + tableName), fromRow);
         }
 
-        private List<T> GetAllRows<T>(string tableName, Fun<DataRow, T> fromRow, string filter)
+        private List<T> GetAllRows<T>(string tableName, Func<DataRow, T> fromRow, string filter)
         {
             return ConvertRows(Select("SELECT * FROM " + tableName + " WHERE " + filter), fromRow);
         }
 
-        private List<T> GetAllRows<T>(Fun<DataRow, T> fromRow, string query)
+        private List<T> GetAllRows<T>(Func<DataRow, T> fromRow, string query)
         {
             return ConvertRows(Select(query), fromRow);
         }
-
-        /// <summary>
-        /// A local Func equivalent, used by ConvertRows and GetAllRows.
-        /// </summary>
-        public delegate TResult Fun<TArg, TResult>(TArg arg);
     }
 }

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.Remoting;
 using MidaZa.Properties;
 using MidaZa.Objects;
 using System.Web.UI;
-using System.Collections.Concurrent;
-using BrariDor.Objects;
 
 namespace BrariDor.Objects
 {
@@ -235,15 +232,14 @@ namespace BrariDor.Objects
                 else
                 {
                     //сколько осталось заполнить минус то сколько уже заполнили делить на количество оставшихся не обработанных элементов
-                    int g = formedElems.Count - i;
-                    g = g == 0 ? 1 : g;
-                    avDur = (durationToFill - formedSumm) / (g);
+                    int remainingLists = formedElems.Count - i;
+                    remainingLists = remainingLists == 0 ? 1 : remainingLists;
+                    avDur = (durationToFill - formedSumm) / remainingLists;
                 }
                 
                 int index = GetNearestIndex(list, avDur);
 
-                double runtime = list[index].Elem.RuntimeDuration;
-                formedSumm += runtime;
+                formedSumm += list[index].Elem.RuntimeDuration;
                     
                 if (!result.ContainsKey(i))
                 {
@@ -271,7 +267,6 @@ namespace BrariDor.Objects
 
                         int index = (int)indAndMeltevan.First;
                         MeltevanElem meltevanElem = (MeltevanElem)indAndMeltevan.Second;
-                        double resultRuntime = meltevanElem.Elem.RuntimeDuration;
 
                         if (durationToFill > formedAmount && index < formedElems[k].Count - 1)
                         {
@@ -412,7 +407,7 @@ namespace BrariDor.Objects
 
             // True when nothing, or no more than Precision, is left to fill. It skips the stretch
             // stage and makes the required-only result final whatever its sum.
-            bool shouldStretchToBlock = toFillDurations <= 0 || Math.Abs(toFillDurations) <= AlgSettings.Precision;
+            bool nothingToFill = toFillDurations <= 0 || Math.Abs(toFillDurations) <= AlgSettings.Precision;
 
             // Without ProcessFilledBlocks, full or overflowing blocks are reported and left empty.
             if (!AlgSettings.ProcessFilledBlocks)
@@ -504,7 +499,7 @@ namespace BrariDor.Objects
 
             AttributeValue trafficAttr = meltevanElements.Find(delegate (AttributeValue attrValue) { return attrValue.IsTraffic; });
 
-            if (!shouldStretchToBlock && StretchCalculator.HasCandidates(available, AlgSettings))
+            if (!nothingToFill && StretchCalculator.HasCandidates(available, AlgSettings))
             {
                 List<MeltevanElem> stretchedElems = GetStretchFillingElements(available, toFillDurations, trafficCheck);
                 if (stretchedElems != null)
@@ -555,7 +550,7 @@ namespace BrariDor.Objects
                     isSumFilled = toFillDurations - necessarySum <= 0;
                 }
             }
-            if (isSumFilled || shouldStretchToBlock)
+            if (isSumFilled || nothingToFill)
             {
                 if (trafficAttr != null)
                 {
@@ -1220,7 +1215,7 @@ namespace BrariDor.Objects
                     return false;
                 }
             }
-            return CalcAnySumFull(source, ref destination, stringIndex + 1, (MeltevanVariant)var.Clone(), durationNeedToFill); ;
+            return CalcAnySumFull(source, ref destination, stringIndex + 1, (MeltevanVariant)var.Clone(), durationNeedToFill);
         }
         private bool CalcAnySumBinary(List<List<MeltevanElem>> source, ref List<MeltevanVariant> destination, int stringIndex, MeltevanVariant var, double durationNeedToFill)
         {

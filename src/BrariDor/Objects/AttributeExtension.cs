@@ -1,5 +1,4 @@
 using System;
-using BrariDor.Objects;
 
 namespace BrariDor.Objects
 {

@@ -44,9 +44,9 @@ namespace BrariDor.Objects
 
                 // A rule with an empty attribute matches every block of its type; otherwise the
                 // block must also carry that attribute.
-                var attribute = block_rules.Exists(x => (x.BlockMediaType == (BlockMediaType)block.Type && String.IsNullOrEmpty(x.UserBlockAttrib))
+                var hasMatchingRule = block_rules.Exists(x => (x.BlockMediaType == (BlockMediaType)block.Type && String.IsNullOrEmpty(x.UserBlockAttrib))
                     || (x.BlockMediaType == (BlockMediaType)block.Type && block.GetValue( x.UserBlockAttrib ) != null ));
-                if (!attribute)
+                if (!hasMatchingRule)
                     continue;
                 
                 List<UInt32> indexesOfMeltevanItem = new List<uint>();
@@ -59,8 +59,7 @@ namespace BrariDor.Objects
                         indexesOfMeltevanItem.Add(element.IdInScheduleBlock);
                         continue;
                     }
-                    Boolean exists = element.GetAttibutes().Exists(x => x.Name == XmlHelper.MeltevanElemNodeName);
-                    if (exists)
+                    if (element.GetAttibutes().Exists(x => x.Name == XmlHelper.MeltevanElemNodeName))
                     {
                         indexesOfMeltevanItem.Add(element.IdInScheduleBlock);
                     }
@@ -128,8 +127,7 @@ namespace BrariDor.Objects
                         // Schedule times are in milliseconds and are truncated to whole seconds,
                         // e.g. 3 725 900 ms gives 01:02:05.
                         scheduleBlock.BlockBegin = new TimeSpan(0, 0, (block.Time / 1000));
-                        // Holds the block end (start plus planned size), not the size alone.
-                        scheduleBlock.BlockSize = new TimeSpan(0, 0, ((block.Time + block.Size) / 1000));
+                        scheduleBlock.BlockEnd = new TimeSpan(0, 0, ((block.Time + block.Size) / 1000));
                         scheduleBlock.BlockType = (BlockMediaType)block.Type;
                         scheduleBlock.BlockRealtimeSize = new TimeSpan(0, 0, block.RealSize / 1000);
 

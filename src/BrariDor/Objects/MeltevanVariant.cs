@@ -15,8 +15,8 @@ namespace BrariDor.Objects
 		/// </summary>
 		public int CompareTo(object obj)
 		{
-			MeltevanVariant broVariant = (MeltevanVariant)obj;
-			return ElemsSumm.CompareTo(broVariant.ElemsSumm); // сравнение по полю
+			MeltevanVariant other = (MeltevanVariant)obj;
+			return ElemsSumm.CompareTo(other.ElemsSumm); // сравнение по полю
 		}
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace BrariDor.Objects
     {
         public TimeSpan BlockBegin;
         public TimeSpan BlockRealtimeSize;
-        public TimeSpan BlockSize;
+        public TimeSpan BlockEnd;
         public BlockMediaType BlockType;
         public bool HasTraffic;
         public string ScheduleName = String.Empty;

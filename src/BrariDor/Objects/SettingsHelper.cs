@@ -1,5 +1,3 @@
-using BrariDor.Objects;
-
 namespace BrariDor.Objects
 {
     /// <summary>
@@ -23,13 +21,9 @@ namespace BrariDor.Objects
             return CmnExternalSettings.ExtSettings.SupportScheduleAttrs.IsAttributeEnabled(attr_val);
         }
 
-        /// <summary>
-        /// The flag name is reused from the time-stretch method; here it switches support-schedule
-        /// enablement on or off.
-        /// </summary>
-        public static void EnableAttibuteForSupportSchedule(this AttributeValue attr_val, bool time_stretch_enable)
+        public static void EnableAttibuteForSupportSchedule(this AttributeValue attr_val, bool enable)
         {
-            CmnExternalSettings.ExtSettings.SupportScheduleAttrs.SetAttributeEnabled(attr_val, time_stretch_enable);
+            CmnExternalSettings.ExtSettings.SupportScheduleAttrs.SetAttributeEnabled(attr_val, enable);
         }
     }
 }

@@ -1,4 +1,3 @@
-using BrariDor.Objects;
 using System;
 
 namespace BrariDor.Objects
@@ -34,9 +33,9 @@ namespace BrariDor.Objects
             return _supportScheduleAttr.IsAttributeEnabled(attr_val);
         }
 
-        public void SetAttributeEnabled(AttributeValue attr_val, bool time_stretch_enable)
+        public void SetAttributeEnabled(AttributeValue attr_val, bool enable)
         {
-            _supportScheduleAttr.SetAttributeEnabled(attr_val, time_stretch_enable);
+            _supportScheduleAttr.SetAttributeEnabled(attr_val, enable);
         }
 
         public object Clone()

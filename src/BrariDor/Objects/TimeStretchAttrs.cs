@@ -1,4 +1,3 @@
-using BrariDor.Objects;
 using System;
 
 namespace BrariDor.Objects

@@ -256,7 +256,7 @@ namespace BrariDor.Objects
                     var blockMeltevanType = currentMeltevanType;
 
                     var spotElements = new List<MeltevanElem>();
-                    bool usefull = true;
+                    bool useDefaultSelection = true;
 
                     if (settings.UseSupportScheduleForElements && refElemsSelector.PrepareRefElems(blockTime) == true)
                     {
@@ -265,7 +265,7 @@ namespace BrariDor.Objects
                         {
                             // Clearing this skips the default selection below, because one of the
                             // reference or simple selections is always taken in this branch.
-                            usefull = false;
+                            useDefaultSelection = false;
 
                             var reference_elements = editorContent.Algorithm.GetFillingBlockElements(
                                 fileName, blockTime, needFillDurationSec, traffCheck, clone_of_current); 
@@ -276,13 +276,13 @@ namespace BrariDor.Objects
                             var rel_runtime = reference_elements.Sum(x => x.Elem != null ? Math.Round(x.Elem.RuntimeDuration, MidpointRounding.ToEven) : 0);
                             var rel_targ_diff = Math.Abs(needFillDurationSec - rel_runtime);
 
-                            var candidates = StretchCalculator.HasCandidates(clone_of_current.Attributes, settings) && 
+                            var canStretch = StretchCalculator.HasCandidates(clone_of_current.Attributes, settings) && 
                                 StretchCalculator.CanFill(reference_elements, clone_of_current.Attributes, settings, needFillDurationSec);
 
                             // The reference-only selection is kept when its runtime is within
                             // Precision of the target, or when stretching can close the gap.
                             // Otherwise the simple-items selection is tried.
-                            if (rel_targ_diff <= settings.Precision | candidates)
+                            if (rel_targ_diff <= settings.Precision | canStretch)
                             {
                                 spotElements =  reference_elements;
                                 blockMeltevanType = clone_of_current;
@@ -323,7 +323,7 @@ namespace BrariDor.Objects
                         }
                     }
 
-                    if (usefull)
+                    if (useDefaultSelection)
                     {
                         spotElements = editorContent.Algorithm.GetFillingBlockElements(
                         fileName, blockTime, needFillDurationSec, traffCheck, currentMeltevanType);
@@ -455,9 +455,9 @@ namespace BrariDor.Objects
         {
             double runtimeDur = 0;
 
-            for (int id = 0; id != elemsList.Count; ++id)
+            for (int i = 0; i != elemsList.Count; ++i)
             {
-                XmlNode elem = elemsList[id];
+                XmlNode elem = elemsList[i];
 
                 if (elem == null)
                 {
@@ -519,23 +519,23 @@ namespace BrariDor.Objects
 
         private bool ContainsTraffic(XmlNodeList elemsList, AttributeType commercialElementType)
         {
-            for (int id = 0; id != elemsList.Count; ++id)
+            for (int i = 0; i != elemsList.Count; ++i)
             {
-                XmlNode elem = elemsList[id];
+                XmlNode elem = elemsList[i];
 
                 if (elem == null)
                 {
                     continue;
                 }
 
-                XmlNode tmpNode = elem.SelectSingleNode("FONO_INFO/Type");
+                XmlNode typeNode = elem.SelectSingleNode("FONO_INFO/Type");
 
-                if (tmpNode == null)
+                if (typeNode == null)
                 {
                     continue;
                 }
 
-                if (Convert.ToInt32(tmpNode.InnerText) == (int)commercialElementType)
+                if (Convert.ToInt32(typeNode.InnerText) == (int)commercialElementType)
                 {
                     return true;
                 }
@@ -555,24 +555,23 @@ namespace BrariDor.Objects
 
             // The new element takes the block's current CurId, and CurId is then increased by one.
             // This gives each inserted element its own ID within the block.
-            tmpDoc.SelectSingleNode("MediaElem/ID").InnerText = currIDNode.InnerText.ToString();
+            tmpDoc.SelectSingleNode("MediaElem/ID").InnerText = currIDNode.InnerText;
             currIDNode.InnerText = (Convert.ToInt32(currIDNode.InnerText) + 1).ToString();
 
-            XmlNode tmpElemDur = tmpDoc.SelectSingleNode("MediaElem/FONO_INFO/FONO_STRING_INFO");
+            XmlNode stringInfoNode = tmpDoc.SelectSingleNode("MediaElem/FONO_INFO/FONO_STRING_INFO");
 
-            if (tmpElemDur != null)
+            if (stringInfoNode != null)
             {
                 // This Comment marker lets RemoveAllMeltevanElems find and remove this clip the next
                 // time the block is processed.
-                tmpElemDur.AppendChild(CreateNode(tmpDoc, "Comment", XmlHelper.MeltevanElemIdentifier, "string"));
+                stringInfoNode.AppendChild(CreateNode(tmpDoc, "Comment", XmlHelper.MeltevanElemIdentifier, "string"));
             }
 
             // Nodes loaded into the temporary document must be imported before they can be added
             // to the schedule document.
             foreach (XmlNode node in xmlDoc.ImportNode(tmpDoc.DocumentElement, true).ChildNodes)
             {
-                XmlNode copyNode = node.Clone();
-                copiedNode.AppendChild(copyNode);
+                copiedNode.AppendChild(node.Clone());
             }
 
             return copiedNode;

@@ -18,24 +18,24 @@ namespace BrariDor.Objects
                     continue;
                 }
 
-                XmlNode durTmpNode = elem.SelectSingleNode($"FONO_INFO/FONO_STRING_INFO/Comment");
+                XmlNode commentNode = elem.SelectSingleNode("FONO_INFO/FONO_STRING_INFO/Comment");
 
                 // An element counts as filler if it carries the identifier comment or has a user
                 // attribute named Meltevan.
-                if (durTmpNode != null && MeltevanElemIdentifier.Equals(durTmpNode.InnerText))
+                if (commentNode != null && MeltevanElemIdentifier.Equals(commentNode.InnerText))
                 {
                     rootNode.RemoveChild(elem);
                     continue;
                 }
 
-                foreach (XmlNode attrValue in elem.SelectNodes($"UserAttribs/ELEM")) 
+                foreach (XmlNode attrValue in elem.SelectNodes("UserAttribs/ELEM")) 
                 {
                     if (attrValue == null)
                     {
                         continue;
                     }
 
-                    XmlNode nameNode = attrValue.SelectSingleNode($"Name");
+                    XmlNode nameNode = attrValue.SelectSingleNode("Name");
 
                     if (MeltevanElemNodeName.Equals(nameNode.InnerText))
                     {
