@@ -165,8 +165,7 @@ namespace BrariDor
 				}
 
 				// DbId is unsigned and is cast to match the database id.
-				uint id = defSchedule.DbId;
-				Schedule schedule = Manager.DataAccessor.GetScheduleById((int)id);
+				Schedule schedule = Manager.DataAccessor.GetScheduleById((int)defSchedule.DbId);
 				if (schedule == null)
 				{
 					DebugLog.DoDbgLog("BRARIDOR", "WARN",
@@ -414,9 +413,9 @@ namespace BrariDor
 			{
 				// Widths are keyed by column name alone, so all tabs share one stored width per
 				// column.
-				object obj = settings.GetValue(string.Format("{0}\\{1}",LayoutSettingsPath, col.Name));
-				if (obj != null)
-					col.Width = Convert.ToInt32(obj);
+				object storedWidth = settings.GetValue(string.Format("{0}\\{1}",LayoutSettingsPath, col.Name));
+				if (storedWidth != null)
+					col.Width = Convert.ToInt32(storedWidth);
 			}
 
 			panel.UpdateProcessOrderColumnVisible();
@@ -486,15 +485,15 @@ namespace BrariDor
 			if (page.Controls.Count == 0)
 				return new List<AttributeValue>();
 
-			BlockMeltevanType find = Settings.Attributes.Find(
+			BlockMeltevanType meltevanType = Settings.Attributes.Find(
 				delegate(BlockMeltevanType curType) {
 					return page.Tag == null ? false : curType.BlockId == (System.Guid)page.Tag;
 				});
 
-			if (find == null)
+			if (meltevanType == null)
 				return new List<AttributeValue>();
 
-			return find.Attributes;
+			return meltevanType.Attributes;
 		}
 
 		bool UpdateCurrentAttributeValues(List<AttributeValue> newAttrs)
@@ -935,7 +934,7 @@ namespace BrariDor
 			UpdateAllDataList();
 		}
 
-		//обновление данных типов элемнтов, если перечень с формы DecrovValues изменился
+		//обновление данных типов элемнтов, если перечень с формы MeltevanValues изменился
 		void UpdateAllDataList()
 		{
 			// Only tabs that carry a panel are refreshed, which skips the "add new" tab.

@@ -67,10 +67,10 @@ namespace BrariDor {
             // Only non-traffic ids are looked up. Traffic elements never get IsAttributeExists or
             // a name from here, and cell formatting excludes them from the red marking. An element
             // whose id is not returned keeps whatever IsAttributeExists value it already had.
-            List<AttributeValue> Attributes = meltevanManager.DataAccessor.GetAvailableUserAttributes(attributes.Where(x => !x.IsTraffic).Select(x => x.Id));
+            List<AttributeValue> availableAttributes = meltevanManager.DataAccessor.GetAvailableUserAttributes(attributes.Where(x => !x.IsTraffic).Select(x => x.Id));
             var currentAttrsView = new List<AttributeValueView>();
             foreach (var attr in attributes) {
-                AttributeValue attribute = Attributes.FirstOrDefault(x => x.Id == attr.Id);
+                AttributeValue attribute = availableAttributes.FirstOrDefault(x => x.Id == attr.Id);
                 if (!attr.IsTraffic && attribute != null) {
                     attr.IsAttributeExists = true;
                     attr.Name = attribute.Name;

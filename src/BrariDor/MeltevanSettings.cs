@@ -69,11 +69,11 @@ namespace BrariDor
 			if (schedule == null || !Directory.Exists(schedule.Path))
 				return false;
 
-			string meltevanSettingsFileName = string.Format(@"{0}\{1}", schedule.Path, MeltevanSettingsFileName);
-			if (!File.Exists(meltevanSettingsFileName))
+			string settingsFilePath = string.Format(@"{0}\{1}", schedule.Path, MeltevanSettingsFileName);
+			if (!File.Exists(settingsFilePath))
 				return false;
 
-			using (FileStream fs = File.Open(meltevanSettingsFileName, FileMode.Open, FileAccess.Read))
+			using (FileStream fs = File.Open(settingsFilePath, FileMode.Open, FileAccess.Read))
 			{
 				BinaryFormatter bf = new BinaryFormatter();
 				bf.Binder = new DeserializeBinder();
@@ -83,7 +83,7 @@ namespace BrariDor
 			foreach (BlockMeltevanType bdt in attributes)
 				bdt.Attributes.Sort();
 
-			LastModifySettingsDate = File.GetLastWriteTime(meltevanSettingsFileName);
+			LastModifySettingsDate = File.GetLastWriteTime(settingsFilePath);
 
 			return true;
 		}
@@ -96,10 +96,10 @@ namespace BrariDor
 			if (schedule == null)
 				return false;
 
-			string meltevanSettingsFileName = string.Format(@"{0}\{1}", schedule.Path, MeltevanSettingsFileName);
-			if (File.Exists(meltevanSettingsFileName) && LastModifySettingsDate != null)
+			string settingsFilePath = string.Format(@"{0}\{1}", schedule.Path, MeltevanSettingsFileName);
+			if (File.Exists(settingsFilePath) && LastModifySettingsDate != null)
 			{
-				if (LastModifySettingsDate != File.GetLastWriteTime(meltevanSettingsFileName))
+				if (LastModifySettingsDate != File.GetLastWriteTime(settingsFilePath))
 				{
 					MessageBox.Show(string.Format(Resources.RollbackChanges_Str, schedule.Name), Resources.Warning_Str,
 						MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -111,7 +111,7 @@ namespace BrariDor
 				if (!string.IsNullOrEmpty(schedule.Path) && !Directory.Exists(schedule.Path))
 					Directory.CreateDirectory(schedule.Path);
 
-				using (FileStream fs = File.Open(meltevanSettingsFileName, FileMode.Create, FileAccess.Write))
+				using (FileStream fs = File.Open(settingsFilePath, FileMode.Create, FileAccess.Write))
 				{
 					BinaryFormatter bf = new BinaryFormatter();
 					bf.Serialize(fs, attributes);
@@ -122,7 +122,7 @@ namespace BrariDor
 				MessageBox.Show(saveExc.ToString(), Resources.Error_Str, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return false;
 			}
-			LastModifySettingsDate = File.GetLastWriteTime(meltevanSettingsFileName);
+			LastModifySettingsDate = File.GetLastWriteTime(settingsFilePath);
 			return true;
 		}
 		public void Dispose()

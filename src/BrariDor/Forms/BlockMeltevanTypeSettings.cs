@@ -200,7 +200,7 @@ namespace BrariDor.Forms
             // Rules match on attribute, block type and content kind, and the rule being edited is
             // skipped by reference. A match whose time rule flag differs is a conflict, so a timed
             // rule and an untimed rule cannot share the same key.
-            var err1 = 
+            var flagConflict = 
                 Settings.Attributes.Find(x => !ReferenceEquals(x, BlockType) &&
                                                 x.UserBlockAttrib == user_attr &&
                                                 x.BlockMediaType == BlockMediaType &&
@@ -210,7 +210,7 @@ namespace BrariDor.Forms
             // A match with the same flag conflicts only when both bounds are equal. For example,
             // timed 10–12 against 10–12 is rejected, while 10–12 against 11–13 passes. Bounds are
             // compared even when the flag is off.
-            var err2 = 
+            var periodConflict = 
                 Settings.Attributes.Find(x => !ReferenceEquals(x, BlockType) &&
                                                 x.UserBlockAttrib == user_attr &&
                                                 x.BlockMediaType == BlockMediaType &&
@@ -219,9 +219,9 @@ namespace BrariDor.Forms
                                                 x.TimePeriodBegin == TimePeriodBegin &&
                                                 x.TimePeriodEnd == TimePeriodEnd);
 
-            if (err1 != null || err2 != null)
+            if (flagConflict != null || periodConflict != null)
             {
-                MessageBox.Show(string.Format(Properties.Resources.Str_MeltevanTypeExists, (err1 ?? err2).MeltevanTypeName), Properties.Resources.Error_Str, 
+                MessageBox.Show(string.Format(Properties.Resources.Str_MeltevanTypeExists, (flagConflict ?? periodConflict).MeltevanTypeName), Properties.Resources.Error_Str, 
                      MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return; 
             }
@@ -249,21 +249,21 @@ namespace BrariDor.Forms
             if (UserBlockAttrib.Text.Length == 0)
                 return;
 
-            var indexOf = -1;
+            var invalidIndex = -1;
             var symbolArray = UserBlockAttrib.Text.ToCharArray();
             for (var i = 0; i < symbolArray.Length; ++i)
             {
                 if (!Char.IsDigit(symbolArray[i]) && !Char.IsLetter(symbolArray[i]))
                 {
-                    indexOf = i;
+                    invalidIndex = i;
                     break;
                 }
             }
 
-            if (indexOf == -1)
+            if (invalidIndex == -1)
                 return;
 
-            UserBlockAttrib.Text = UserBlockAttrib.Text.Remove(indexOf, 1);
+            UserBlockAttrib.Text = UserBlockAttrib.Text.Remove(invalidIndex, 1);
         }
 
         private void OnEnableTimeRule(object sender, EventArgs e)

@@ -115,11 +115,11 @@ namespace BrariDor.Forms
 
             foreach(var kvp in categoryItems)
             {
-                foreach(var items in kvp.Value)
+                foreach(var categoryName in kvp.Value)
                 {
                     // The text "Kind\name" is the only link back to the map. CategoryDelete
                     // rebuilds the same format to match it.
-                    this.categoriesList.Items.Add(string.Format("{0}\\{1}", Helper.AttributeTypeToString(kvp.Key), items));
+                    this.categoriesList.Items.Add(string.Format("{0}\\{1}", Helper.AttributeTypeToString(kvp.Key), categoryName));
                 }
             }
         }

@@ -8,17 +8,17 @@ namespace BrariDor.Forms
     public partial class NetworkShedulesEditor : Form
     {
         private MeltevanManager meltevanManager;
-        private NetworkSchedules networkShedules;
+        private NetworkSchedules editedNetworkSchedules;
 
         List<Network> networks = new List<Network>();
-        List<Schedule> networkSchedules = new List<Schedule>();
+        List<Schedule> listedSchedules = new List<Schedule>();
 
         public NetworkShedulesEditor(MeltevanManager manager, NetworkSchedules ns, List<Network> availableNetworks)
         {
             InitializeComponent();
 
             meltevanManager = manager;
-            networkShedules = ns;
+            editedNetworkSchedules = ns;
             networks = availableNetworks;
             
             // InitializeComponent has already attached OnNetworkChanged, so selection changes
@@ -32,14 +32,14 @@ namespace BrariDor.Forms
 
         private void UpdateSettings()
         {
-            if (networkShedules.Network != null)
+            if (editedNetworkSchedules.Network != null)
             {
                 // Networks are matched by Id because the stored Network may be a different
                 // instance from the ones in the list.
-                NetworksComboBox.SelectedItem = this.networks.Find(x => x.Id == networkShedules.Network.Id);
+                NetworksComboBox.SelectedItem = this.networks.Find(x => x.Id == editedNetworkSchedules.Network.Id);
                 NetworksComboBox.Enabled = false; 
             }
-            FillSchedules(networkShedules.Network);
+            FillSchedules(editedNetworkSchedules.Network);
         }
 
         private void FillSchedules(Network network)
@@ -50,18 +50,18 @@ namespace BrariDor.Forms
 
             SchedulesListBox.Items.Clear();
             // Kept so that Apply can map checked names back to Schedule objects.
-            networkSchedules = network.GetSchedulesList(this.meltevanManager.DataAccessor);
-            foreach (Schedule schedule in networkSchedules)
+            listedSchedules = network.GetSchedulesList(this.meltevanManager.DataAccessor);
+            foreach (Schedule schedule in listedSchedules)
             {
                 // An item is pre-checked when its Id is already among the stored schedules.
-                SchedulesListBox.Items.Add(schedule.Name, networkShedules.Schedules.Exists(x => x.Id == schedule.Id));
+                SchedulesListBox.Items.Add(schedule.Name, editedNetworkSchedules.Schedules.Exists(x => x.Id == schedule.Id));
             }
         }
 
         private void OnNetworkChanged(object sender, EventArgs e)
         {
-            Network sn = NetworksComboBox.SelectedItem as Network;
-            FillSchedules(sn);
+            Network selectedNetwork = NetworksComboBox.SelectedItem as Network;
+            FillSchedules(selectedNetwork);
         }
 
         private void ApplyBtn_Click(object sender, EventArgs e)
@@ -75,13 +75,13 @@ namespace BrariDor.Forms
                 return;
             }
 
-            networkShedules.Network = selectedNetwork;
-            networkShedules.Schedules.Clear();
+            editedNetworkSchedules.Network = selectedNetwork;
+            editedNetworkSchedules.Schedules.Clear();
             foreach (var item in this.SchedulesListBox.CheckedItems)
             {
                 // Items are plain names, so when two schedules share a name the first match wins.
-                Schedule checkedSchedule = networkSchedules.Find(x => x.Name == item.ToString());
-                if (checkedSchedule != null) networkShedules.Schedules.Add(checkedSchedule);
+                Schedule checkedSchedule = listedSchedules.Find(x => x.Name == item.ToString());
+                if (checkedSchedule != null) editedNetworkSchedules.Schedules.Add(checkedSchedule);
             }
 
             this.DialogResult = System.Windows.Forms.DialogResult.OK;

@@ -87,9 +87,9 @@ namespace BrariDor.Forms
                 prevIndex = PacksDataGridView.SelectedRows[0].Index;
             }
             List<SchedulePackView> source = new List<SchedulePackView>();
-            foreach (SchedulePack dm in tmpPackManager.SchedulePacks)
+            foreach (SchedulePack pack in tmpPackManager.SchedulePacks)
             {
-                source.Add(new SchedulePackView(dm));
+                source.Add(new SchedulePackView(pack));
             }
             PacksDataGridView.AutoGenerateColumns = false;
             PacksDataGridView.DataSource = source;
@@ -99,9 +99,9 @@ namespace BrariDor.Forms
         }
         private void UpdateSelection()
         {
-            bool flag = PacksDataGridView.SelectedRows.Count > 0;
-            EditBatchButton.Enabled = flag;
-            RemoveBatchButton.Enabled = flag;
+            bool isRowSelected = PacksDataGridView.SelectedRows.Count > 0;
+            EditBatchButton.Enabled = isRowSelected;
+            RemoveBatchButton.Enabled = isRowSelected;
             // The context menu items mirror the toolbar buttons.
             editBatchToolStripMenuItem.Enabled = EditBatchButton.Enabled;
             removeBatchToolStripMenuItem.Enabled = RemoveBatchButton.Enabled;
@@ -116,8 +116,8 @@ namespace BrariDor.Forms
 
         private void AddBatchButton_Click(object sender, EventArgs e)
         {
-            SchedulePack packType = new SchedulePack();
-            using (SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, packType))
+            SchedulePack pack = new SchedulePack();
+            using (SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, pack))
             {
                 // The editor calls this to reject a name that is already in use in the working list.
                 editor.OnCheckPackName += new CheckPackName(this.OnCheckPackName);
@@ -128,7 +128,7 @@ namespace BrariDor.Forms
                 }
             }
             // The new pack is added only when the editor did not return Cancel.
-            tmpPackManager.Add(packType);
+            tmpPackManager.Add(pack);
 
             UpdatePackList();
         }
@@ -144,8 +144,8 @@ namespace BrariDor.Forms
             {
                 return;
             }
-            SchedulePack dm = view.SchedulePack;
-            using (SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, dm))
+            SchedulePack pack = view.SchedulePack;
+            using (SchedulePackEditor editor = new SchedulePackEditor(meltevanManager, pack))
             {
                 editor.OnCheckPackName += new CheckPackName(this.OnCheckPackName);
                 if (DialogResult.Cancel == editor.ShowDialog())
@@ -167,14 +167,14 @@ namespace BrariDor.Forms
             {
                 return;
             }
-            SchedulePack dm = view.SchedulePack;
+            SchedulePack pack = view.SchedulePack;
 
-            if (DialogResult.Cancel == MessageBox.Show(string.Format(global::MidaZa.Properties.Resources.Str_RemovePacket, dm.PackName), global::MidaZa.Properties.Resources.Str_RemoveTitle,
+            if (DialogResult.Cancel == MessageBox.Show(string.Format(global::MidaZa.Properties.Resources.Str_RemovePacket, pack.PackName), global::MidaZa.Properties.Resources.Str_RemoveTitle,
                 MessageBoxButtons.OKCancel, MessageBoxIcon.Question))
             {
                 return;
             }
-            tmpPackManager.Remove(dm);
+            tmpPackManager.Remove(pack);
 
             UpdatePackList();
         }
